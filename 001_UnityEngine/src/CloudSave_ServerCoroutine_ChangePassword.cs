@@ -1,0 +1,59 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class CloudSave_ServerCoroutine_ChangePassword : CloudSave_ServerCoroutine {
+  protected string oldPassword = string.Empty;
+  protected string newPassword = string.Empty;
+  protected bool changePasswordResult = false;
+  public void InitParams (string _oldPassword, string _newPassword) {
+    oldPassword = _oldPassword;
+    newPassword = _newPassword;
+  }
+  public override CoroutineType GetCoroutineType() {
+    return CloudSave_ServerCoroutine.CoroutineType.ChangePassword;
+  }
+  public override bool GetResult() {
+    return changePasswordResult;
+  }
+  public override IEnumerator Run () {
+    CallOnStart ();
+    changePasswordResult = false;
+    if (!CloudSave_UserSession.IsEncryptionEstablished()) {
+      CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (callback));
+      yield return StartCoroutine (openSLL.Run ());
+      openSLL.Destroy ();
+    }
+    if (CloudSave_UserSession.IsEncryptionEstablished() && CloudSave_UserSession.IsLoggedIn () && !oldPassword.Equals (string.Empty) && !newPassword.Equals (string.Empty)) {
+      WWWForm form = new WWWForm ();
+      form.AddField ("Action", "ChangePassword");
+      form.AddField ("Hash", CloudSave_Config.gameHashCode);
+      form.AddField ("GameName", GetGameID ());
+      form.AddField ("GameVersion", GetGameVersion ());
+      form.AddField ("SID", CloudSave_UserSession.session_id);
+      form.AddField ("Mail", CloudSave_Utils.AES_encrypt (CloudSave_UserSession.logged_email));
+      form.AddField ("Password", CloudSave_Utils.AES_encrypt (oldPassword, true));
+      form.AddField ("NewPassword", CloudSave_Utils.AES_encrypt (newPassword, true));
+      WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
+      InfoMessage ("tCloudInformationSend");
+      yield return w;
+      if (CloudSave_Debug.debugLog) {
+        Debug.Log (w.text);
+      }
+      if (w.error != null) {
+        InfoMessage ("tCloudServerCantBeReached");
+        Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
+      } else {
+        if (w.text.Contains ("<CHANGE_OK>")) {
+          changePasswordResult = true;
+        }else {
+          Debug.Log (w.text);
+          InfoMessage (w.text);
+        }
+        w.Dispose ();
+      }
+    }
+    CallOnEnd ();
+  }
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class EditorWindowSimple : MonoBehaviour {
+	void Start () {
+		
+	}
+	
+	void Update () {
+	}
+}
