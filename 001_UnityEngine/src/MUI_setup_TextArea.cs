@@ -41,6 +41,11 @@ public class MUI_setup_TextArea : MonoBehaviour
         delay = 2;
     }
 
+    public void SetWidth(float w)
+    {
+        W = w;
+    }
+
     /// <summary>
     /// This is the product of all ancestor local scales, so W and H are measured in the parent's
     /// local units.

@@ -149,21 +149,21 @@ public class BaseMenu : MonoBehaviour
         if (haveJoystickUI && controllerWindowMenuButtons != null && !controllerWindowMenuButtons.IsFocusWindow()) {
             if (controllerButtonPrevWnd.gameObject.activeInHierarchy &&
                     !controllerButtonPrevWnd.IsDisabledIfColliderVisible() &&
-                    controllerButtonPrevWnd.action != ControllerInput.eAction.INVALID &&
+                    controllerButtonPrevWnd.action != ControllerInput.eAction.none &&
                     ControllerInput.GetUIActionDown(controllerButtonPrevWnd.action)) {
                 controllerButtonPrevWnd.gameObject.SendMessage("Click");
             }
 
             if (controllerButtonNextWnd.gameObject.activeInHierarchy &&
                     !controllerButtonNextWnd.IsDisabledIfColliderVisible() &&
-                    controllerButtonNextWnd.action != ControllerInput.eAction.INVALID &&
+                    controllerButtonNextWnd.action != ControllerInput.eAction.none &&
                     ControllerInput.GetUIActionDown(controllerButtonNextWnd.action)) {
                 controllerButtonNextWnd.gameObject.SendMessage("Click");
             }
 
             if (controllerButtonSettings.gameObject.activeInHierarchy &&
                     !controllerButtonSettings.IsDisabledIfColliderVisible() &&
-                    controllerButtonSettings.action != ControllerInput.eAction.INVALID &&
+                    controllerButtonSettings.action != ControllerInput.eAction.none &&
                     ControllerInput.GetUIActionDown(controllerButtonSettings.action)) {
                 controllerButtonSettings.gameObject.SendMessage("Click");
             }

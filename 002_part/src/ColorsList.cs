@@ -84,23 +84,23 @@ public class ColorsList : MonoBehaviour
     if (haveJoystickUI && controllerWindowTypePicks != null && !controllerWindowTypePicks.IsFocusWindow())
     {
       if (controllerButtonPrevWnd.gameObject.activeInHierarchy && !controllerButtonPrevWnd.IsDisabledIfColliderVisible() &&
-        controllerButtonPrevWnd.action != ControllerInput.eAction.Invalid && ControllerInput.GetUIActionDown(controllerButtonPrevWnd.action))
+        controllerButtonPrevWnd.action != ControllerInput.eAction.none && ControllerInput.GetUIActionDown(controllerButtonPrevWnd.action))
       {
         controllerButtonPrevWnd.gameObject.SendMessage("Click");
       }
       if (controllerButtonNextWnd.gameObject.activeInHierarchy && !controllerButtonNextWnd.IsDisabledIfColliderVisible() &&
-        controllerButtonNextWnd.action != ControllerInput.eAction.Invalid && ControllerInput.GetUIActionDown(controllerButtonNextWnd.action))
+        controllerButtonNextWnd.action != ControllerInput.eAction.none && ControllerInput.GetUIActionDown(controllerButtonNextWnd.action))
       {
         controllerButtonNextWnd.gameObject.SendMessage("Click");
       }
       if (controllerButtonUnlock != null && controllerButtonUnlock.gameObject.activeInHierarchy && !controllerButtonUnlock.IsDisabledIfColliderVisible() &&
-        controllerButtonUnlock.action != ControllerInput.eAction.Invalid && ControllerInput.GetUIActionDown(controllerButtonUnlock.action))
+        controllerButtonUnlock.action != ControllerInput.eAction.none && ControllerInput.GetUIActionDown(controllerButtonUnlock.action))
       {
         controllerButtonUnlock.gameObject.SendMessage("Click");
       }
 
       if (controllerButtonBack.gameObject.activeInHierarchy && !controllerButtonBack.IsDisabledIfColliderVisible() &&
-        controllerButtonBack.action != ControllerInput.eAction.Invalid && ControllerInput.GetUIActionDown(controllerButtonBack.action))
+        controllerButtonBack.action != ControllerInput.eAction.none && ControllerInput.GetUIActionDown(controllerButtonBack.action))
       {
         controllerButtonBack.gameObject.SendMessage("Click");
       }

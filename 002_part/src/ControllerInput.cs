@@ -81,7 +81,7 @@ public class ControllerInput : MonoBehaviour {
 
 	static ControllerInput instance;
 
-	Player rplayer = null;
+	Rewired.Player rplayer = null;
 
 	Rewired.UI.ControlMapper.ControlMapper controlMapper;
 	LanguageData langDataOrg = null;

@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 public class ControllerSelectable : MonoBehaviour
 {
-	public ControllerInput.eAction action = ControllerInput.eAction.None;
+	public ControllerInput.eAction action = ControllerInput.eAction.none;
 
 	public bool showActionIcon = true;
 	public ControllerSelectable.eIconLocation iconLocation;
@@ -82,7 +82,7 @@ public class ControllerSelectable : MonoBehaviour
 			UpdateActionIcon();
 		}
 
-		if (action != ControllerInput.eAction.None && parentWindow != null && parentWindow.IsFocusWindow())
+		if (action != ControllerInput.eAction.none && parentWindow != null && parentWindow.IsFocusWindow())
 		{
 			if (!IsDisabledIfColliderVisible())
 			{
@@ -388,7 +388,7 @@ public class ControllerSelectable : MonoBehaviour
 		// Recorded before any early return, so Update does not retrigger until the state changes
 		// again.
 		haveJoystickUI = ControllerInput.HaveUIInputFromJoystick();
-		if (!showActionIcon || action == ControllerInput.eAction.None)
+		if (!showActionIcon || action == ControllerInput.eAction.none)
 		{
 			DestroyActionIcon();
 			return;

@@ -1,0 +1,62 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+public class CloudSave_ServerCoroutine_StoreGameSave : CloudSave_ServerCoroutine {
+  protected string savingGame = string.Empty;
+  protected bool storeSaveResult = false;
+  public void InitParams (string _savingGame) {
+    savingGame = _savingGame;
+  }
+  public string GetSavingGame () {
+    return savingGame;
+  }
+  public override CoroutineType GetCoroutineType() {
+    return CloudSave_ServerCoroutine.CoroutineType.StoreGameSave;
+  }
+  public override bool GetResult() {
+    return storeSaveResult;
+  }
+  public override IEnumerator Run () {
+    CallOnStart ();
+    storeSaveResult = false;
+    if (!CloudSave_UserSession.IsEncryptionEstablished()) {
+      CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (this.callback));
+      yield return StartCoroutine (openSLL.Run ());
+      openSLL.Destroy ();
+    }
+    if (CloudSave_UserSession.IsEncryptionEstablished () && CloudSave_UserSession.IsLoggedIn ()) {
+      WWWForm form = new WWWForm ();
+      form.AddField ("Action", "StoreGameSave");
+      form.AddField ("Hash", CloudSave_Config.gameHashCode);
+      form.AddField ("GameName", GetGameID ());
+      form.AddField ("GameVersion", GetGameVersion ());
+      form.AddField ("SID", CloudSave_UserSession.session_id);
+      form.AddField ("Mail", CloudSave_Utils.AES_encrypt (CloudSave_UserSession.logged_email));
+      form.AddField ("Password", CloudSave_Utils.AES_encrypt (CloudSave_UserSession.logged_password, true));
+      form.AddField ("SaveName", GetSaveName ());
+      form.AddField ("Data", CloudSave_Utils.AES_encrypt (savingGame));
+      form.AddField ("DataMD5", CloudSave_Utils.MD5_encryptWithSalt (savingGame));
+      WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
+      InfoMessage ("tCloudInformationSend");
+      yield return w;
+      if (CloudSave_Debug.debugLog) {
+        Debug.Log (w.text);
+      }
+      if (w.error != null) {
+        InfoMessage ("tCloudServerCantBeReached");
+        Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
+      } else {
+        if (w.text.Contains ("<STORE_OK>")) {
+          storeSaveResult = true;
+        }else {
+          Debug.Log (w.text);
+          InfoMessage (w.text);
+        }
+        w.Dispose ();
+      }
+    }
+    CallOnEnd ();
+  }
+
+}

@@ -1,0 +1,6 @@
+public enum eCheck
+{
+    graphics,
+    vibration,
+    JoystickReverseYAxis,
+}

@@ -1,0 +1,8 @@
+public enum eSlider
+{
+    volumeInterface,
+    buttonAlpha,
+    fsaa,
+    music,
+    sound,
+}

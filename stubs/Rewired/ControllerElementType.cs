@@ -1,0 +1,9 @@
+// Stand-in for Rewired's ControllerElementType: an axis or a button of a device.
+namespace Rewired
+{
+	public enum ControllerElementType
+	{
+		Axis,
+		Button
+	}
+}

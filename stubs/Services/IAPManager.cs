@@ -1,0 +1,26 @@
+// Stand-in for the game's in-app purchase service: no store here, no promotion runs and every purchase is answered unpaid.
+using UnityEngine;
+
+public class IAPManager
+{
+	static IAPManager instance = new IAPManager();
+
+	// Set only by a test's own call, to have purchases answered paid.
+	public static bool testPurchasesPaid;
+
+	public static IAPManager Instance()
+	{
+		return instance;
+	}
+
+	public bool GetActiveIAPPromotion()
+	{
+		return false;
+	}
+
+	public bool Purchase(string productId)
+	{
+		Debug.Log("IAPManager: purchase " + productId + (testPurchasesPaid ? " paid" : " unpaid"));
+		return testPurchasesPaid;
+	}
+}

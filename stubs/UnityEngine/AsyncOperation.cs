@@ -1,0 +1,10 @@
+// Stand-in for Unity's AsyncOperation: done when the engine has finished the work.
+namespace UnityEngine
+{
+	public class AsyncOperation : YieldInstruction
+	{
+		public bool isDone { get; internal set; }
+		public float progress { get { return isDone ? 1f : 0f; } }
+		public bool allowSceneActivation = true;
+	}
+}

@@ -1,0 +1,29 @@
+// Stand-in for Unity's Bounds: an axis-aligned box.
+namespace UnityEngine
+{
+	public struct Bounds
+	{
+		public Vector3 center;
+		public Vector3 extents;
+
+		public Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
+
+		public Vector3 size { get { return extents * 2; } set { extents = value * 0.5f; } }
+		public Vector3 min { get { return center - extents; } set { SetMinMax(value, max); } }
+		public Vector3 max { get { return center + extents; } set { SetMinMax(min, value); } }
+
+		public void SetMinMax(Vector3 mn, Vector3 mx) { extents = (mx - mn) * 0.5f; center = mn + extents; }
+		public void Encapsulate(Vector3 p) { SetMinMax(Vector3.Min(min, p), Vector3.Max(max, p)); }
+		public void Encapsulate(Bounds b) { Encapsulate(b.min); Encapsulate(b.max); }
+		public bool Contains(Vector3 p)
+		{
+			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
+		}
+		public bool Intersects(Bounds b)
+		{
+			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
+		}
+
+		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
+	}
+}

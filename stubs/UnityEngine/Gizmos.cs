@@ -1,0 +1,10 @@
+// Stand-in for Unity's Gizmos: editor drawing, nothing is drawn.
+namespace UnityEngine
+{
+	public static class Gizmos
+	{
+		public static Color color = Color.white;
+		public static void DrawWireCube(Vector3 center, Vector3 size) { }
+		public static void DrawLine(Vector3 from, Vector3 to) { }
+	}
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's NetworkReachability.
+namespace UnityEngine
+{
+	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+}

@@ -1,0 +1,5 @@
+// Stand-in for Unity's LoadSceneMode.
+namespace UnityEngine.SceneManagement
+{
+	public enum LoadSceneMode { Single, Additive }
+}

@@ -1,0 +1,36 @@
+// Stand-in for Unity's Time: advances by a fixed step each frame so runs repeat exactly.
+namespace UnityEngine
+{
+	public static class Time
+	{
+		/// <summary>Unscaled seconds per frame; the host may change it.</summary>
+		public static float step = 1f / 60f;
+		public static float timeScale = 1f;
+		public static float time { get; private set; }
+		public static float unscaledTime { get; private set; }
+		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
+		public static float realtimeSinceStartup { get { return unscaledTime; } }
+		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
+		public static float fixedDeltaTime = 0.02f;
+		public static int frameCount { get; internal set; }
+		static float levelLoadTime;
+
+		internal static void Advance()
+		{
+			unscaledDeltaTime = step;
+			deltaTime = step * timeScale;
+			unscaledTime += unscaledDeltaTime;
+			time += deltaTime;
+		}
+
+		internal static void LevelLoaded() { levelLoadTime = time; }
+
+		internal static void Reset()
+		{
+			time = unscaledTime = deltaTime = unscaledDeltaTime = levelLoadTime = 0;
+			frameCount = 0;
+			timeScale = 1f;
+		}
+	}
+}
