@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class RocketBay : MonoBehaviour
+{
+	public int rockets;
+}

@@ -1,0 +1,4 @@
+public enum eBooster
+{
+	oil_cost
+}

@@ -1,0 +1,9 @@
+public enum eBuilding
+{
+	hangar,
+	workshop,
+	barracks,
+	fuelTank,
+	baloon,
+	aa
+}

@@ -1,0 +1,6 @@
+public enum eCash
+{
+	gold,
+	silver,
+	fuel
+}

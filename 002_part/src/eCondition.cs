@@ -1,0 +1,5 @@
+public enum eCondition
+{
+	none,
+	premium
+}

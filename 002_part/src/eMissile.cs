@@ -1,0 +1,8 @@
+public enum eMissile
+{
+	bombSmall,
+	bombMed,
+	bombBig,
+	bombHuge,
+	torpedo
+}

@@ -1,0 +1,9 @@
+public enum eNation
+{
+	us,
+	en,
+	rus,
+	ger,
+	jap,
+	num
+}

@@ -1,0 +1,5 @@
+public enum eParty
+{
+	friend,
+	enemy
+}

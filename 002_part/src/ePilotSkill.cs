@@ -1,0 +1,7 @@
+public enum ePilotSkill
+{
+	pilot,
+	bombardier,
+	gunner,
+	radioman
+}

@@ -1,0 +1,6 @@
+public enum ePilotState
+{
+	inBase,
+	inPlane,
+	wounded
+}

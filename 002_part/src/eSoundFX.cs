@@ -1,0 +1,4 @@
+public enum eSoundFX
+{
+	bomb_spawn
+}

@@ -1,0 +1,6 @@
+public enum eqType
+{
+	truck,
+	tank,
+	aa
+}
