@@ -154,6 +154,11 @@ public class CloudSave_Screen_Menu : CloudSave_Screen
 		// runningCoroutine.
 		runningCoroutine.Destroy();
 		runningCoroutine = null;
+
+		// This runs on failure too, so the buttons are rebuilt from whatever cloud save the
+		// session already holds; after the request is cleared, so an upload to an empty cloud can start.
+		if (coroutine.GetCoroutineType() == CloudSave_ServerCoroutine.CoroutineType.LoadGameSave)
+			UpdateAfterReceivedCloudSave();
 	}
 
 	protected void OnEndCoroutineLoad()
@@ -170,10 +175,6 @@ public class CloudSave_Screen_Menu : CloudSave_Screen
 			string savedGame = (runningCoroutine as CloudSave_ServerCoroutine_LoadGameSave).GetResultLoadedSave();
 			CloudSave_Controller.Instance.OnReceivedCloudSave(this, savedGame, true);
 		}
-
-		// This runs on failure too, so the buttons are rebuilt from whatever cloud save the
-		// session already holds.
-		UpdateAfterReceivedCloudSave();
 	}
 
 	protected void OnEndCoroutineStore()

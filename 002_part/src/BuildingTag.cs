@@ -70,7 +70,7 @@ public class BuildingTag : MonoBehaviour
       if (type == eBuilding.fuelTank)
         p = Player.GetFuel() / ((1.0f * Player.fuelInTank) * Player.structures[(int)type]);
       if (type == eBuilding.workshop)
-        p = Player.repairsDone / Player.structures[(int)type];
+        p = Player.repairsDone / (1.0f * Player.structures[(int)type]);
     }
 
     progress.material.SetFloat("_progress", p);

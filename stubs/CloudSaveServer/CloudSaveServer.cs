@@ -22,6 +22,9 @@ public class CloudSaveServer
 	// Minutes the game waits between stores (MIN_SAVE_DELAY).
 	public int minSaveDelay = 1;
 
+	// Emails a password reset was asked for, in order (the real server mails them a link).
+	public readonly List<string> resetMails = new List<string>();
+
 	int port;
 	string gameHash;
 	HttpListener listener;
@@ -102,7 +105,10 @@ public class CloudSaveServer
 		if (a == null)
 			return "<ERROR=tCloudErrorUnknownEmail>";
 		if (action == "SendResetPassword")
+		{
+			resetMails.Add(mail);
 			return "<RESET_OK>";
+		}
 		if (a.password != f["Password"])
 			return "<ERROR=tCloudErrorWrongPassword>";
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's in-app purchase service: no store here, no promotion runs and every purchase is answered unpaid.
+// Stand-in for the game's in-app purchase service: no store here, no promotion runs and every purchase is answered unpaid (unless a test sets them).
 using UnityEngine;
 
 public class IAPManager
@@ -7,6 +7,8 @@ public class IAPManager
 
 	// Set only by a test's own call, to have purchases answered paid.
 	public static bool testPurchasesPaid;
+	// Set only by a test's own call, to have a promotion running.
+	public static bool testActivePromotion;
 
 	public static IAPManager Instance()
 	{
@@ -15,7 +17,7 @@ public class IAPManager
 
 	public bool GetActiveIAPPromotion()
 	{
-		return false;
+		return testActivePromotion;
 	}
 
 	public bool Purchase(string productId)

@@ -1,4 +1,4 @@
-// Stand-in for Unity's MeshFilter: mesh gives this filter its own copy on first use, as Unity does.
+// Stand-in for Unity's MeshFilter: mesh gives this filter its own copy on first use (a new mesh when it has none), as Unity does.
 namespace UnityEngine
 {
 	public class MeshFilter : Component
@@ -10,10 +10,10 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!ownMesh && sharedMesh != null)
+				if (!ownMesh || sharedMesh == null)
 				{
 					ownMesh = true;
-					sharedMesh = (Mesh)Instantiate(sharedMesh);
+					sharedMesh = sharedMesh == null ? new Mesh() : (Mesh)Instantiate(sharedMesh);
 				}
 				return sharedMesh;
 			}

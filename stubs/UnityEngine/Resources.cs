@@ -1,5 +1,6 @@
 // Stand-in for Unity's Resources: reads the Resources/ folder copied beside the program.
-// A "<path>.prefab" file is a prefab (plain JSON, see Prefab); any other "<path>.<ext>" file is a TextAsset.
+// A "<path>.prefab" file is a prefab (plain JSON, see Prefab), a .wav file an AudioClip,
+// a .mat file a plain Material (blank art); any other "<path>.<ext>" file is a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -26,7 +27,9 @@ namespace UnityEngine
 				foreach (string f in Directory.GetFiles(dir, Path.GetFileName(file) + ".*"))
 				{
 					if (Path.GetFileNameWithoutExtension(f) != Path.GetFileName(file)) continue;
-					asset = new TextAsset(File.ReadAllBytes(f));
+					byte[] data = File.ReadAllBytes(f);
+					string ext = Path.GetExtension(f);
+					asset = ext == ".wav" ? AudioClip.FromWav(data) : ext == ".mat" ? new Material((Shader)null) : new TextAsset(data);
 					break;
 				}
 			}
