@@ -44,6 +44,9 @@ public class PilotInfoTag : MonoBehaviour
 		}
 
 		if(mode == 2) {
+			// The player's own pilots are listed in recruit mode too; they are already his.
+			if(Player.pilots.Contains(pilot))
+				return;
 			if(Player.GetPilotsCount() >= Player.pilotsInBarrack * Player.structures[(int)eBuilding.barracks]) {
 				MessageBox.Show(Trl.Get("t_BarracksFull"));
 				return;
