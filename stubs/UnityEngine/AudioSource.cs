@@ -6,14 +6,11 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public float pitch = 1f;
-		public bool loop;
-		public bool mute;
-		public bool playOnAwake = true;
 		float startedAt = -1f;
 
 		public bool isPlaying
 		{
-			get { return startedAt >= 0 && clip != null && (loop || Time.time - startedAt < clip.length / (pitch == 0 ? 1 : pitch)); }
+			get { return startedAt >= 0 && clip != null && (Time.time - startedAt < clip.length / (pitch == 0 ? 1 : pitch)); }
 		}
 
 		public void Play() { startedAt = Time.time; }

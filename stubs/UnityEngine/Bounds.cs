@@ -19,10 +19,6 @@ namespace UnityEngine
 		{
 			return p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
 		}
-		public bool Intersects(Bounds b)
-		{
-			return min.x <= b.max.x && max.x >= b.min.x && min.y <= b.max.y && max.y >= b.min.y && min.z <= b.max.z && max.z >= b.min.z;
-		}
 
 		public override string ToString() { return "Center: " + center + ", Extents: " + extents; }
 	}

@@ -8,11 +8,6 @@ namespace UnityEngine
 		public float fieldOfView = 60f;
 		public bool orthographic;
 		public float orthographicSize = 5f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
-		public int cullingMask = -1;
-		public Color backgroundColor = Color.black;
 
 		public static Camera main
 		{
@@ -32,25 +27,6 @@ namespace UnityEngine
 			float h = HalfHeightAt(p.z);
 			float x = (p.x / Screen.width * 2 - 1) * h * aspect, y = (p.y / Screen.height * 2 - 1) * h;
 			return transform.TransformPoint(new Vector3(x, y, p.z));
-		}
-
-		public Vector3 WorldToScreenPoint(Vector3 world)
-		{
-			Vector3 p = transform.InverseTransformPoint(world);
-			float h = HalfHeightAt(p.z);
-			if (h == 0) h = 1;
-			return new Vector3((p.x / (h * aspect) + 1) / 2 * Screen.width, (p.y / h + 1) / 2 * Screen.height, p.z);
-		}
-
-		public Vector3 ViewportToWorldPoint(Vector3 v)
-		{
-			return ScreenToWorldPoint(new Vector3(v.x * Screen.width, v.y * Screen.height, v.z));
-		}
-
-		public Vector3 WorldToViewportPoint(Vector3 world)
-		{
-			Vector3 s = WorldToScreenPoint(world);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		}
 	}
 }

@@ -8,17 +8,13 @@ namespace UnityEngine
 	{
 		internal readonly MonoBehaviour owner;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal readonly IEnumerator routine;
-		internal readonly string methodName;
 		internal object waitingOn;
 		internal float resumeAt;
 		internal bool done;
 
-		internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
-			this.methodName = methodName;
 			stack.Push(routine);
 		}
 	}

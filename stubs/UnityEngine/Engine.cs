@@ -1,4 +1,4 @@
-// Engine stand-in host: the frame loop the Unity player would run (Start, Update, coroutines, Invoke,
+// Engine stand-in host: the frame loop the Unity player would run (Start, Update, coroutines,
 // LateUpdate, end-of-frame destroys and scene loads). Hosts and tests call Frame()/Run(n); Reset() clears all.
 using System;
 using System.Collections;
@@ -13,9 +13,6 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly List<(Object obj, float at)> destroys = new List<(Object, float)>();
-		static readonly List<Invocation> invokes = new List<Invocation>();
-
-		class Invocation { public MonoBehaviour owner; public string method; public float at; public float repeat; }
 
 		internal static void Register(GameObject go) { objects.Add(go); }
 		internal static IEnumerable<GameObject> AllObjects() { return objects.Where(o => !o.destroyed).ToArray(); }
@@ -27,7 +24,6 @@ namespace UnityEngine
 			objects.Clear();
 			coroutines.Clear();
 			destroys.Clear();
-			invokes.Clear();
 			Time.Reset();
 			Input.Reset();
 			SceneManager.Reset();
@@ -48,12 +44,6 @@ namespace UnityEngine
 			List<Behaviour> live = LiveBehaviours();
 			foreach (Behaviour b in live) if (!b.started && b.isActiveAndEnabled) CallStart(b);
 			foreach (Behaviour b in live) if (b.started && b.isActiveAndEnabled) Call(b, "Update");
-			foreach (Invocation inv in invokes.ToArray())
-			{
-				if (inv.at > Time.time || !invokes.Contains(inv)) continue;
-				if (inv.repeat >= 0) inv.at += Math.Max(inv.repeat, 0.0001f); else invokes.Remove(inv);
-				if (inv.owner.isActiveAndEnabled || inv.repeat < 0) Call(inv.owner, inv.method);
-			}
 			StepCoroutines(false);
 			foreach (Behaviour b in LiveBehaviours()) if (b.started && b.isActiveAndEnabled) Call(b, "LateUpdate");
 			StepCoroutines(true);
@@ -180,12 +170,11 @@ namespace UnityEngine
 			}
 			c.destroyed = true;
 			if (!withObject) c.gameObject.components.Remove(c);
-			invokes.RemoveAll(i => i.owner == (object)c);
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName = null)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine(owner, routine, methodName);
+			var co = new Coroutine(owner, routine);
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -225,7 +214,6 @@ namespace UnityEngine
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
 				co.waitingOn = y;
 				if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
-				else if (y is WaitForSecondsRealtime wr) co.resumeAt = Time.unscaledTime + wr.seconds;
 				co.waitingOn = y ?? co;
 				return;
 			}
@@ -244,11 +232,8 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (y == co) return true;
 			if (y is WaitForSeconds) return Time.time >= co.resumeAt;
-			if (y is WaitForSecondsRealtime) return Time.unscaledTime >= co.resumeAt;
 			if (y is Coroutine other) return other.done;
 			if (y is WWW www) return www.isDone;
-			if (y is CustomYieldInstruction custom) return !custom.keepWaiting;
-			if (y is AsyncOperation op) return op.isDone;
 			return true;
 		}
 
@@ -262,33 +247,9 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutine(MonoBehaviour owner, object key)
-		{
-			foreach (Coroutine co in coroutines.ToArray())
-			{
-				if (co.owner != owner) continue;
-				if (co == key || co.routine == key || (key is string s && co.methodName == s)) Finish(co);
-			}
-		}
-
 		internal static void StopAllCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine co in coroutines.ToArray()) if (co.owner == (object)owner) Finish(co);
-		}
-
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			invokes.Add(new Invocation { owner = owner, method = method, at = Time.time + time, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => i.owner == (object)owner && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Any(i => i.owner == (object)owner && i.method == method);
 		}
 
 		internal static void UnloadScene()

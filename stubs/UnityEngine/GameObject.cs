@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal bool dontDestroyOnLoad;
 		bool active = true;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
@@ -117,16 +116,6 @@ namespace UnityEngine
 		{
 			return Engine.AllObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
 		}
-		public static GameObject FindWithTag(string tag)
-		{
-			return Engine.AllObjects().FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);
-		}
-		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			return Engine.AllObjects().Where(go => go.activeInHierarchy && go.tag == tag).ToArray();
-		}
-
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
@@ -154,10 +143,5 @@ namespace UnityEngine
 				t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			foreach (GameObject go in SelfAndChildren(false).ToArray())
-				go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
-		}
 	}
 }

@@ -5,6 +5,5 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static void DrawWireCube(Vector3 center, Vector3 size) { }
-		public static void DrawLine(Vector3 from, Vector3 to) { }
 	}
 }

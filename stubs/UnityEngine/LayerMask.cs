@@ -11,7 +11,6 @@ namespace UnityEngine
 		public int value;
 
 		public static int NameToLayer(string name) { return layers.IndexOf(name); }
-		public static string LayerToName(int layer) { return layer >= 0 && layer < layers.Count ? layers[layer] : ""; }
 
 		public static int GetMask(params string[] names)
 		{

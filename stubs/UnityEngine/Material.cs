@@ -7,9 +7,6 @@ namespace UnityEngine
 	{
 		public Shader shader;
 		public Texture mainTexture;
-		public Vector2 mainTextureOffset;
-		public Vector2 mainTextureScale = Vector2.one;
-		public int renderQueue = 2000;
 		readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
 		public Material(Shader shader) { this.shader = shader; name = shader != null ? shader.name : ""; }
@@ -17,9 +14,6 @@ namespace UnityEngine
 		{
 			shader = source.shader;
 			mainTexture = source.mainTexture;
-			mainTextureOffset = source.mainTextureOffset;
-			mainTextureScale = source.mainTextureScale;
-			renderQueue = source.renderQueue;
 			values = new Dictionary<string, object>(source.values);
 			name = source.name;
 		}
@@ -30,11 +24,6 @@ namespace UnityEngine
 		public Color GetColor(string prop) { return values.TryGetValue(prop, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string prop, float f) { values[prop] = f; }
 		public float GetFloat(string prop) { return values.TryGetValue(prop, out object v) ? (float)v : 0f; }
-		public void SetInt(string prop, int i) { values[prop] = (float)i; }
-		public void SetVector(string prop, Vector4 v) { values[prop] = v; }
-		public Vector4 GetVector(string prop) { return values.TryGetValue(prop, out object v) ? (Vector4)v : Vector4.zero; }
 		public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; else values[prop] = t; }
-		public Texture GetTexture(string prop) { return prop == "_MainTex" ? mainTexture : values.TryGetValue(prop, out object v) ? v as Texture : null; }
-		public bool HasProperty(string prop) { return prop == "_MainTex" || values.ContainsKey(prop); }
 	}
 }

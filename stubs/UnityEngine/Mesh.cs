@@ -24,7 +24,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int vertexCount { get { return vertices.Length; } }
 
 		public int[] triangles
 		{
@@ -44,19 +43,6 @@ namespace UnityEngine
 			var b = new Bounds(vertices[0], Vector3.zero);
 			foreach (Vector3 v in vertices) b.Encapsulate(v);
 			meshBounds = b;
-		}
-
-		public void RecalculateNormals()
-		{
-			var n = new Vector3[vertices.Length];
-			int[] t = triangles;
-			for (int i = 0; i + 2 < t.Length; i += 3)
-			{
-				Vector3 f = Vector3.Cross(vertices[t[i + 1]] - vertices[t[i]], vertices[t[i + 2]] - vertices[t[i]]);
-				n[t[i]] += f; n[t[i + 1]] += f; n[t[i + 2]] += f;
-			}
-			for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-			normals = n;
 		}
 
 		public void Clear()

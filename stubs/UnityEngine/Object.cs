@@ -14,7 +14,6 @@ namespace UnityEngine
 
 		public virtual string name { get { return objName; } set { objName = value; } }
 
-		public int GetInstanceID() { return instanceId; }
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return this == other as Object; }
@@ -52,7 +51,6 @@ namespace UnityEngine
 			if (IsNull(obj)) return;
 			Engine.ScheduleDestroy(obj, t);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static void DontDestroyOnLoad(Object target)
 		{

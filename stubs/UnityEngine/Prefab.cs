@@ -42,7 +42,7 @@ namespace UnityEngine
 
 		static GameObject Build(GameObject source, Dictionary<object, object> map)
 		{
-			var go = new GameObject(source.name, false) { tag = source.tag, layer = source.layer };
+			var go = new GameObject(source.name, false) { tag = source.tag };
 			map[source] = go;
 			map[source.transform] = go.transform;
 			go.transform.localPosition = source.transform.localPosition;

@@ -7,8 +7,6 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 		public Material[] sharedMaterials = new Material[0];
-		public int sortingOrder;
-		public bool isVisible = true;
 		bool ownMaterials;
 
 		public Material sharedMaterial

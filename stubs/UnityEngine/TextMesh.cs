@@ -8,14 +8,8 @@ namespace UnityEngine
 		public string text = "";
 		public Font font;
 		public int fontSize;
-		public FontStyle fontStyle;
 		public float characterSize = 1f;
-		public float lineSpacing = 1f;
-		public float offsetZ;
 		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
-		public float tabSize = 4f;
-		public bool richText = true;
 		public Color color = Color.white;
 
 		// Each glyph is taken as half as wide as a line is high.
@@ -27,7 +21,7 @@ namespace UnityEngine
 			int longest = 0;
 			foreach (string l in lines) longest = Math.Max(longest, l.Length);
 			float w = longest * LineHeight * 0.5f;
-			float h = lines.Length * LineHeight * lineSpacing;
+			float h = lines.Length * LineHeight;
 			int a = (int)anchor;
 			float x = a % 3 == 0 ? w / 2 : a % 3 == 1 ? 0 : -w / 2;
 			float y = a / 3 == 0 ? -h / 2 : a / 3 == 1 ? 0 : h / 2;

@@ -10,11 +10,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
-		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
-		public static float fixedDeltaTime = 0.02f;
 		public static int frameCount { get; internal set; }
-		static float levelLoadTime;
 
 		internal static void Advance()
 		{
@@ -24,11 +20,10 @@ namespace UnityEngine
 			time += deltaTime;
 		}
 
-		internal static void LevelLoaded() { levelLoadTime = time; }
 
 		internal static void Reset()
 		{
-			time = unscaledTime = deltaTime = unscaledDeltaTime = levelLoadTime = 0;
+			time = unscaledTime = deltaTime = unscaledDeltaTime = 0;
 			frameCount = 0;
 			timeScale = 1f;
 		}

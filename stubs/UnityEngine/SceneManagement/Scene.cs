@@ -9,9 +9,6 @@ namespace UnityEngine.SceneManagement
 		internal Scene(string name, int handle) { sceneName = name; this.handle = handle; }
 
 		public string name { get { return sceneName; } }
-		public int buildIndex { get { return -1; } }
-		public bool isLoaded { get { return true; } }
-		public bool IsValid() { return sceneName != null; }
 
 		public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
 		public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }

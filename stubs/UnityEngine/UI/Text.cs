@@ -8,11 +8,9 @@ namespace UnityEngine.UI
 		public string text = "";
 		public Font font;
 		public int fontSize = 14;
-		public FontStyle fontStyle;
 		public Color color = Color.white;
 		public TextAnchor alignment = TextAnchor.UpperLeft;
 		public float lineSpacing = 1f;
-		public bool supportRichText = true;
 
 		string[] Lines { get { return (text ?? "").Split('\n'); } }
 

@@ -1,5 +1,0 @@
-// Stand-in for Unity's FontStyle.
-namespace UnityEngine
-{
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-}

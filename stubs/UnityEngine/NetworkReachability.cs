@@ -1,5 +1,0 @@
-// Stand-in for Unity's NetworkReachability.
-namespace UnityEngine
-{
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-}
