@@ -133,6 +133,7 @@ public class PaintTests : GameTest
 		Engine.Frame();
 		b = Buttons();
 		Assert.Equal(PaintDecalList.instance.decalsCount, b.Length);
+		Assert.NotNull(b[3].decalR.material.mainTexture);
 		b[3].SendMessage("Click");
 		Player.Load();
 		Assert.Equal(green, Player.planes[0].colorSetup.colors[2]);

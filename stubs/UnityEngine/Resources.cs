@@ -1,6 +1,6 @@
 // Stand-in for Unity's Resources: reads the Resources/ folder copied beside the program.
 // A "<path>.prefab" file is a prefab (plain JSON, see Prefab), a .wav file an AudioClip,
-// a .mat file a plain Material (blank art); any other "<path>.<ext>" file is a TextAsset.
+// a .mat file a plain Material and a .png file a Texture2D (blank art: nothing is drawn); any other "<path>.<ext>" file is a TextAsset.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,7 +29,7 @@ namespace UnityEngine
 					if (Path.GetFileNameWithoutExtension(f) != Path.GetFileName(file)) continue;
 					byte[] data = File.ReadAllBytes(f);
 					string ext = Path.GetExtension(f);
-					asset = ext == ".wav" ? AudioClip.FromWav(data) : ext == ".mat" ? new Material((Shader)null) : new TextAsset(data);
+					asset = ext == ".wav" ? AudioClip.FromWav(data) : ext == ".mat" ? new Material((Shader)null) : ext == ".png" ? new Texture2D() : (Object)new TextAsset(data);
 					break;
 				}
 			}
