@@ -72,9 +72,7 @@ namespace UnityEngine
 		static void CallStart(Behaviour b)
 		{
 			b.started = true;
-			var m = Messages.Find(b.GetType(), "Start", null);
-			if (m == null) return;
-			object ret = Messages.Invoke(b, m, null);
+			object ret = Call(b, "Start");
 			if (ret is IEnumerator routine && b is MonoBehaviour mb) StartCoroutine(mb, routine);
 		}
 
@@ -212,7 +210,6 @@ namespace UnityEngine
 				}
 				object y = top.Current;
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-				co.waitingOn = y;
 				if (y is WaitForSeconds w) co.resumeAt = Time.time + w.seconds;
 				co.waitingOn = y ?? co;
 				return;

@@ -7,11 +7,6 @@ namespace UnityEngine
 
 		public static Matrix4x4 identity { get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; } }
 
-		public float this[int row, int col]
-		{
-			get { return ToNumerics()[col, row]; }
-		}
-
 		public Vector4 GetColumn(int i)
 		{
 			switch (i)

@@ -61,7 +61,5 @@ namespace UnityEngine
 			if (value == null || p.IsInstanceOfType(value)) return value;
 			return System.Convert.ChangeType(value, p);
 		}
-
-		public static bool Has(Type type, string name) { return Candidates(type, name).Length > 0; }
 	}
 }
