@@ -22,6 +22,9 @@ public abstract class EngineTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		Screen.width = 1280;
+		Screen.height = 720;
+		Screen.dpi = 96;
 		Engine.Reset();
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}

@@ -5,8 +5,6 @@ public class MUITests : EngineTest
 {
 	public override void Dispose()
 	{
-		Screen.height = 720;
-		Screen.dpi = 96;
 		MUI_data.scale = 1;
 		base.Dispose();
 	}

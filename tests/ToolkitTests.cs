@@ -10,14 +10,6 @@ using Xunit;
 
 public class ToolkitTests : EngineTest
 {
-	public override void Dispose()
-	{
-		Screen.width = 1280;
-		Screen.height = 720;
-		Screen.dpi = 96;
-		base.Dispose();
-	}
-
 	[Fact]
 	public void SaveWrapperKeepsIntsFloatsAndStringsForTheNextRun()
 	{
