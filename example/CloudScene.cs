@@ -59,6 +59,8 @@ public class CloudScene
 		box.buttons = new GameObject[4];
 		for (int i = 0; i < box.buttons.Length; i++)
 			box.buttons[i] = Child("Button" + i, g.transform);
+		box.buttons[1].AddComponent<IAP_click_close_Yes>();
+		box.buttons[2].AddComponent<IAP_click_close_Yes>();
 		g.SetActive(true);
 	}
 

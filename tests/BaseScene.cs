@@ -49,13 +49,18 @@ public class BaseScene
 		box.anchorL = Child("AnchorL", box.gameObject).transform;
 		box.anchorL.position = new Vector3(10, 0, 0);
 		box.portraits = Enumerable.Range(0, 7).Select(i => Child("Portrait" + i, box.gameObject)).ToArray();
-		box.buttons = Enumerable.Range(0, 4).Select(i => Child("Button" + i, box.gameObject)).ToArray();
-		foreach (GameObject b in box.buttons)
+		box.buttons = Enumerable.Range(0, 5).Select(i => Child("Button" + i, box.gameObject)).ToArray();
+		foreach (int i in new[] { 0, 3 })
 		{
-			MUI_click_ShowHideObjects close = b.AddComponent<MUI_click_ShowHideObjects>();
+			MUI_click_ShowHideObjects close = box.buttons[i].AddComponent<MUI_click_ShowHideObjects>();
 			close.objectToHide = new[] { box.gameObject };
 			close.objectToShow = new GameObject[0];
 		}
+		box.buttons[1].AddComponent<IAP_click_close_Yes>();
+		box.buttons[2].AddComponent<IAP_click_close_Yes>();
+		IAP_click_Purchase gold = box.buttons[4].AddComponent<IAP_click_Purchase>();
+		gold.productId = "gold100";
+		gold.gold = 100;
 		box.gameObject.SetActive(true);
 
 		menu = Inactive("BaseMenu").AddComponent<BaseMenu>();
@@ -96,11 +101,9 @@ public class BaseScene
 		return w;
 	}
 
-	// The box's Yes, or No (or Close) button pressed: Yes tells the box, and each closes it.
+	// The box's Yes, or No (or Close) button pressed.
 	public void Answer(bool yes)
 	{
-		if (yes)
-			box.SendMessage("Yes");
 		box.buttons[yes ? 2 : box.buttons[3].activeSelf ? 3 : 0].SendMessage("Click");
 	}
 

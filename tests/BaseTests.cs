@@ -194,7 +194,6 @@ public class BaseTests : EngineTest
 		Assert.False(s.promo.activeSelf);
 		s = new BaseScene();
 		Engine.Run(6);
-		IAPManager.testActivePromotion = false;
 		Assert.False(s.promo.activeSelf);
 	}
 
@@ -286,7 +285,7 @@ public class BaseTests : EngineTest
 			k.show("Hello");
 			Assert.Equal("Hello\n\n", s.box.tm.text);
 			Assert.Equal(Enumerable.Range(0, 7).Select(i => i == k.portrait), s.box.portraits.Select(p => p.activeSelf));
-			Assert.Equal(new[] { !k.question, false, k.question, k.question }, s.box.buttons.Select(b => b.activeSelf));
+			Assert.Equal(new[] { !k.question, false, k.question, k.question, false }, s.box.buttons.Select(b => b.activeSelf));
 			Assert.Equal(s.colors.lightColors[8], Shader.GetGlobalColor("_LightColor"));
 			s.Answer(k.question);
 			Assert.False(MessageBox.IsOpen());

@@ -182,6 +182,24 @@ public class ControllerTests : GameTest
 		Assert.Empty(Errors());
 	}
 
+	// Confirm and cancel held together on a yes/no popup: the first button takes the frame's click
+	// and the other's press is over by the next frame.
+	[Fact]
+	public void YesAndNoHeldTogetherClickOnlyOneOfThemOnce()
+	{
+		UICamera();
+		Rewired.Joystick pad = Pad();
+		GameObject wnd = new GameObject("Popup");
+		wnd.AddComponent<ControllerSelectionWindow>();
+		ControllerSelectable yes = Button("Yes", wnd, A.UI_Action_OK), no = Button("No", wnd, A.UI_Action_Cancel, Vector3.right * 3);
+		Engine.Run(6);
+		pad.SetButton("UI_Action_OK", true);
+		pad.SetButton("UI_Action_Cancel", true);
+		Engine.Run(4);
+		Assert.Equal(1, ClicksOf(yes) + ClicksOf(no));
+		Assert.Empty(Errors());
+	}
+
 	// The screen is about 17.8 by 10 units: a glyph that would spill over an edge moves to the
 	// button's other side.
 	[Theory]

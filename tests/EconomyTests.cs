@@ -125,10 +125,30 @@ public class EconomyTests : EngineTest
 
 		IAPManager.testPurchasesPaid = true;
 		w.withdrawPurchase.SendMessage("Click");
-		IAPManager.testPurchasesPaid = false;
 		Assert.Equal((320, 0), (Player.GetGold(), Premium.GetBankValue()));
 		Assert.Equal(Trl.Get("tBank_withdraw"), w.premiumBankDescription.text);
 		Assert.False(w.infoNotEnoughGold.activeSelf);
+		Assert.Empty(Errors());
+	}
+
+	// This build has no IAP flag, so the test shows the box's purchase and yes buttons as an IAP build does.
+	[Fact]
+	public void GoldBoughtInTheMessageBoxClosesItWithYes()
+	{
+		BaseScene s = new BaseScene();
+		Engine.Run(6);
+		MessageBox.ShowGoldInApp();
+		s.box.buttons[1].SetActive(true);
+		s.box.buttons[4].SetActive(true);
+		int gold = Player.GetGold();
+		s.box.buttons[4].SendMessage("Click");
+		Assert.True(MessageBox.IsOpen());
+
+		IAPManager.testPurchasesPaid = true;
+		s.box.buttons[4].SendMessage("Click");
+		Assert.False(MessageBox.IsOpen());
+		Assert.True(MessageBox.yes);
+		Assert.Equal(gold + 100, Player.GetGold());
 		Assert.Empty(Errors());
 	}
 

@@ -25,6 +25,8 @@ public abstract class EngineTest : IDisposable
 		Screen.width = 1280;
 		Screen.height = 720;
 		Screen.dpi = 96;
+		IAPManager.testPurchasesPaid = false;
+		IAPManager.testActivePromotion = false;
 		Engine.Reset();
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}

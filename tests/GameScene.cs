@@ -64,7 +64,7 @@ public static class GameScene
 	// A gamepad plugged into the game's player, its buttons bound to the given actions.
 	public static Rewired.Joystick Pad(int motors = 2, params string[] actionAndElement)
 	{
-		Rewired.Joystick pad = new Rewired.Joystick("Pad", motors);
+		Rewired.Joystick pad = new Rewired.Joystick(motors);
 		for (int i = 0; i < actionAndElement.Length; i += 2)
 			pad.map.Add(actionAndElement[i], ControllerElementType.Button, actionAndElement[i + 1]);
 		ReInput.players.GetPlayer(0).controllers.AddController(pad, true);

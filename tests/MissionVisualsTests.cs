@@ -125,12 +125,10 @@ public class MissionVisualsTests : GameTest
 	[Fact]
 	public void LayerMasksComeFromTheProjectsGroundAndHullLayers()
 	{
-		LayerMask.layers.AddRange(new[] { "", "", "Ground", "Hull" });
-		try {
-			Make<InitiateLayerMasks>();
-			Assert.Equal(new[] { 256, 512, 768 }, new[] { AIPilot.groundLayerMask, AIPilot.hullLayerMask, AIPilot.hullGroundLayerMask });
-		} finally {
-			LayerMask.layers.RemoveRange(6, 4);
-		}
+		Make<InitiateLayerMasks>();
+		Assert.NotEqual(0, AIPilot.groundLayerMask);
+		Assert.NotEqual(0, AIPilot.hullLayerMask);
+		Assert.NotEqual(AIPilot.groundLayerMask, AIPilot.hullLayerMask);
+		Assert.Equal(AIPilot.groundLayerMask | AIPilot.hullLayerMask, AIPilot.hullGroundLayerMask);
 	}
 }

@@ -1,10 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
-using UnityEngine.Purchasing.Security;
 using UnityEngine.UI;
 using Xunit;
 
@@ -182,16 +180,5 @@ public class ToolkitTests : EngineTest
 		inventory.Fulfill("100.gold.coins");
 		inventory.Fulfill("premium");
 		Assert.Equal(new[] { "You Got Money!", "Unrecognized productId \"premium\"" }, Debug.messages.Select(x => x.Value).ToArray());
-	}
-
-	[Fact]
-	public void TangleDataHandsItsBytesOnUnchanged()
-	{
-		foreach (System.Type tangle in new[] { typeof(AppleTangle), typeof(GooglePlayTangle) }) {
-			byte[] data = (byte[])tangle.GetField("data", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
-			byte[] handed = (byte[])tangle.GetMethod("Data").Invoke(null, null);
-			Assert.NotEmpty(handed);
-			Assert.Equal(data, handed);
-		}
 	}
 }

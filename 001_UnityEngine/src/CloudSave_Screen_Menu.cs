@@ -156,9 +156,12 @@ public class CloudSave_Screen_Menu : CloudSave_Screen
 		runningCoroutine = null;
 
 		// This runs on failure too, so the buttons are rebuilt from whatever cloud save the
-		// session already holds; after the request is cleared, so an upload to an empty cloud can start.
+		// session already holds; after the request is cleared, so an upload to an empty cloud
+		// can start.
 		if (coroutine.GetCoroutineType() == CloudSave_ServerCoroutine.CoroutineType.LoadGameSave)
+		{
 			UpdateAfterReceivedCloudSave();
+		}
 	}
 
 	protected void OnEndCoroutineLoad()

@@ -72,6 +72,5 @@ namespace JSON
 		}
 
 		public string Print() { return obj.ToJsonString(); }
-		public override string ToString() { return Print(); }
 	}
 }

@@ -6,25 +6,23 @@ namespace Rewired
 {
 	public class Controller
 	{
-		public string name;
 		public ControllerType type;
 		public ControllerMap map;
 
 		Dictionary<string, float> values = new Dictionary<string, float>();
-		// Frame in which a press was first read; -1 until it is read.
+		// Frame in which each press went down: the running frame, or between frames the next one.
 		Dictionary<string, int> downFrame = new Dictionary<string, int>();
 
-		public Controller(ControllerType type, string name)
+		public Controller(ControllerType type)
 		{
 			this.type = type;
-			this.name = name;
 			map = new ControllerMap(type);
 		}
 
 		public void SetAxis(string actionName, float value)
 		{
 			if (value != 0 && GetAxis(actionName) == 0)
-				downFrame[actionName] = -1;
+				downFrame[actionName] = Time.frameCount;
 			values[actionName] = value;
 		}
 
@@ -45,14 +43,10 @@ namespace Rewired
 			return GetAxis(actionName) != 0;
 		}
 
-		// A press counts as down throughout the first frame in which it is read.
+		// A press counts as down only in the frame in which it went down, read or not.
 		public bool GetButtonDown(string actionName)
 		{
-			if (!GetButton(actionName))
-				return false;
-			if (downFrame[actionName] == -1)
-				downFrame[actionName] = Time.frameCount;
-			return downFrame[actionName] == Time.frameCount;
+			return GetButton(actionName) && downFrame[actionName] == Time.frameCount;
 		}
 	}
 }

@@ -7,8 +7,8 @@ namespace Rewired
 	{
 		public bool hasKeyboard = true;
 		public bool hasMouse = true;
-		public Controller Keyboard = new Controller(ControllerType.Keyboard, "Keyboard");
-		public Controller Mouse = new Controller(ControllerType.Mouse, "Mouse");
+		public Controller Keyboard = new Controller(ControllerType.Keyboard);
+		public Controller Mouse = new Controller(ControllerType.Mouse);
 		public List<Joystick> Joysticks = new List<Joystick>();
 		public MapHelper maps;
 

@@ -9,7 +9,7 @@ namespace Rewired
 		float[] motorLevel;
 		float[] motorUntil;
 
-		public Joystick(string name = "Joystick", int vibrationMotorCount = 2) : base(ControllerType.Joystick, name)
+		public Joystick(int vibrationMotorCount = 2) : base(ControllerType.Joystick)
 		{
 			this.vibrationMotorCount = vibrationMotorCount;
 			motorLevel = new float[vibrationMotorCount];

@@ -24,6 +24,6 @@ namespace UnityEngine
 		public Color GetColor(string prop) { return values.TryGetValue(prop, out object v) ? (Color)v : Color.white; }
 		public void SetFloat(string prop, float f) { values[prop] = f; }
 		public float GetFloat(string prop) { return values.TryGetValue(prop, out object v) ? (float)v : 0f; }
-		public void SetTexture(string prop, Texture t) { if (prop == "_MainTex") mainTexture = t; else values[prop] = t; }
+		public void SetTexture(string prop, Texture t) { values[prop] = t; }
 	}
 }

@@ -1,6 +1,5 @@
 // Engine stand-in helper: Instantiate's cloning, and prefabs read from Resources in a plain JSON form:
-// {"name":..., "active":true, "components":[{"type":"Class","fields":{...}}], "children":[...]};
-// a field value "#path/in/prefab" ("#" alone: the root) refers to that object or its component of the field's type.
+// {"name":..., "active":true, "components":[{"type":"Class","fields":{...}}], "children":[...]}.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -95,14 +94,10 @@ namespace UnityEngine
 
 		public static GameObject FromJson(string json)
 		{
-			JsonNode node = JsonNode.Parse(json);
-			var refs = new List<(Component, FieldInfo, JsonNode)>();
-			GameObject root = Read(node, refs);
-			foreach (var (c, f, value) in refs) f.SetValue(c, Convert(value, f.FieldType, root));
-			return root;
+			return Read(JsonNode.Parse(json));
 		}
 
-		static GameObject Read(JsonNode node, List<(Component, FieldInfo, JsonNode)> refs)
+		static GameObject Read(JsonNode node)
 		{
 			var go = new GameObject((string)node["name"] ?? "Prefab", true);
 			go.SetActiveRaw(node["active"] == null || (bool)node["active"]);
@@ -115,11 +110,11 @@ namespace UnityEngine
 				{
 					FieldInfo f = FindField(type, field.Key);
 					if (f == null) { Debug.LogError("Prefab: " + type.Name + " has no field " + field.Key); continue; }
-					refs.Add((c, f, field.Value));
+					f.SetValue(c, Convert(field.Value, f.FieldType));
 				}
 			}
 			foreach (JsonNode child in (JsonArray)node["children"] ?? new JsonArray())
-				Read(child, refs).transform.SetParent(go.transform, false);
+				Read(child).transform.SetParent(go.transform, false);
 			return go;
 		}
 
@@ -148,43 +143,17 @@ namespace UnityEngine
 			return null;
 		}
 
-		static object Convert(JsonNode v, Type type, GameObject root)
+		// An enum by its member's name, any other value as an object of its fields.
+		static object Convert(JsonNode v, Type type)
 		{
-			if (v == null) return null;
-			if (v is JsonValue jv && jv.TryGetValue(out string s) && s.StartsWith("#") && typeof(Object).IsAssignableFrom(type))
+			if (type.IsEnum) return Enum.Parse(type, (string)v);
+			object value = Activator.CreateInstance(type);
+			foreach (var field in (JsonObject)v)
 			{
-				Transform t = s.Length == 1 ? root.transform : root.transform.Find(s.Substring(1));
-				if (t == null) return null;
-				return type == typeof(GameObject) ? t.gameObject : (object)t.gameObject.GetComponent(type);
+				FieldInfo f = FindField(type, field.Key);
+				if (f != null) f.SetValue(value, Convert(field.Value, f.FieldType));
 			}
-			if (type.IsArray)
-			{
-				var items = (JsonArray)v;
-				Array a = Array.CreateInstance(type.GetElementType(), items.Count);
-				for (int i = 0; i < items.Count; i++) a.SetValue(Convert(items[i], type.GetElementType(), root), i);
-				return a;
-			}
-			if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
-			{
-				var list = (IList)Activator.CreateInstance(type);
-				foreach (JsonNode item in (JsonArray)v) list.Add(Convert(item, type.GetGenericArguments()[0], root));
-				return list;
-			}
-			if (type.IsEnum) return v.GetValueKind() == System.Text.Json.JsonValueKind.String ? Enum.Parse(type, (string)v) : Enum.ToObject(type, (int)v);
-			if (type == typeof(string)) return (string)v;
-			if (type == typeof(bool)) return (bool)v;
-			if (type.IsPrimitive) return System.Convert.ChangeType((double)v, type);
-			if (v is JsonObject obj)
-			{
-				object value = Activator.CreateInstance(type);
-				foreach (var field in obj)
-				{
-					FieldInfo f = FindField(type, field.Key);
-					if (f != null) f.SetValue(value, Convert(field.Value, f.FieldType, root));
-				}
-				return value;
-			}
-			return null;
+			return value;
 		}
 	}
 }

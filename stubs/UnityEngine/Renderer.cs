@@ -27,7 +27,6 @@ namespace UnityEngine
 				}
 				return sharedMaterials;
 			}
-			set { sharedMaterials = value; ownMaterials = true; }
 		}
 
 		public Material material

@@ -39,6 +39,5 @@ namespace UnityEngine
 		}
 
 		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
-		public static Object Load(string path, Type type) { Object o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
 	}
 }

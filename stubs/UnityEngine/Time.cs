@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		/// <summary>Unscaled seconds per frame; the host may change it.</summary>
 		public static float step = 1f / 60f;
-		public static float timeScale = 1f;
 		public static float time { get; private set; }
 		public static float unscaledTime { get; private set; }
 		public static float deltaTime { get; private set; }
@@ -15,7 +14,7 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			unscaledDeltaTime = step;
-			deltaTime = step * timeScale;
+			deltaTime = step;
 			unscaledTime += unscaledDeltaTime;
 			time += deltaTime;
 		}
@@ -25,7 +24,6 @@ namespace UnityEngine
 		{
 			time = unscaledTime = deltaTime = unscaledDeltaTime = 0;
 			frameCount = 0;
-			timeScale = 1f;
 		}
 	}
 }

@@ -42,7 +42,6 @@ namespace UnityEngine
 		public bool isDone { get { Finish(); return true; } }
 		public string text { get { Finish(); return body; } }
 		public string error { get { Finish(); return err; } }
-		public float progress { get { return isDone ? 1f : 0f; } }
 
 		public void Dispose() { }
 

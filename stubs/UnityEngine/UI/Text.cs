@@ -6,11 +6,7 @@ namespace UnityEngine.UI
 	public class Text : MonoBehaviour
 	{
 		public string text = "";
-		public Font font;
 		public int fontSize = 14;
-		public Color color = Color.white;
-		public TextAnchor alignment = TextAnchor.UpperLeft;
-		public float lineSpacing = 1f;
 
 		string[] Lines { get { return (text ?? "").Split('\n'); } }
 
@@ -25,6 +21,6 @@ namespace UnityEngine.UI
 			}
 		}
 
-		public float preferredHeight { get { return Lines.Length * fontSize * lineSpacing; } }
+		public float preferredHeight { get { return Lines.Length * fontSize; } }
 	}
 }
