@@ -96,4 +96,30 @@ public class CloudSave_ServerCoroutine : MonoBehaviour {
   protected string GetSaveName () {
     return CloudSave_GameInterface.instance.GetSaveName ();
   }
+  // A request to the server: every one carries the action and the game's identity.
+  protected WWWForm NewForm (string action) {
+    WWWForm form = new WWWForm ();
+    form.AddField ("Action", action);
+    form.AddField ("Hash", CloudSave_Config.gameHashCode);
+    form.AddField ("GameName", GetGameID ());
+    form.AddField ("GameVersion", GetGameVersion ());
+    return form;
+  }
+  protected WWW Send (WWWForm form) {
+    WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
+    InfoMessage ("tCloudInformationSend");
+    return w;
+  }
+  // False when the server can't be reached: the player is told and the error is logged.
+  protected bool Answered (WWW w) {
+    if (CloudSave_Debug.debugLog) {
+      Debug.Log (w.text);
+    }
+    if (w.error != null) {
+      InfoMessage ("tCloudServerCantBeReached");
+      Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
+      return false;
+    }
+    return true;
+  }
 }

@@ -25,25 +25,14 @@ public class CloudSave_ServerCoroutine_ChangePassword : CloudSave_ServerCoroutin
       openSLL.Destroy ();
     }
     if (CloudSave_UserSession.IsEncryptionEstablished() && CloudSave_UserSession.IsLoggedIn () && !oldPassword.Equals (string.Empty) && !newPassword.Equals (string.Empty)) {
-      WWWForm form = new WWWForm ();
-      form.AddField ("Action", "ChangePassword");
-      form.AddField ("Hash", CloudSave_Config.gameHashCode);
-      form.AddField ("GameName", GetGameID ());
-      form.AddField ("GameVersion", GetGameVersion ());
+      WWWForm form = NewForm ("ChangePassword");
       form.AddField ("SID", CloudSave_UserSession.session_id);
       form.AddField ("Mail", CloudSave_Utils.AES_encrypt (CloudSave_UserSession.logged_email));
       form.AddField ("Password", CloudSave_Utils.AES_encrypt (oldPassword, true));
       form.AddField ("NewPassword", CloudSave_Utils.AES_encrypt (newPassword, true));
-      WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
-      InfoMessage ("tCloudInformationSend");
+      WWW w = Send (form);
       yield return w;
-      if (CloudSave_Debug.debugLog) {
-        Debug.Log (w.text);
-      }
-      if (w.error != null) {
-        InfoMessage ("tCloudServerCantBeReached");
-        Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
-      } else {
+      if (Answered (w)) {
         if (w.text.Contains ("<CHANGE_OK>")) {
           changePasswordResult = true;
         }else {

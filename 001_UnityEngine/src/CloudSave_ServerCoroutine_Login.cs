@@ -43,11 +43,7 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
 		    openSLL.Destroy ();
         }
         if (CloudSave_UserSession.IsEncryptionEstablished () && !email.Equals (string.Empty) && !password.Equals (string.Empty)) {
-            WWWForm form = new WWWForm ();
-            form.AddField ("Action", !register ? "Login" : "Register");
-            form.AddField ("Hash", CloudSave_Config.gameHashCode);
-            form.AddField ("GameName", GetGameID ());
-            form.AddField ("GameVersion", GetGameVersion ());
+            WWWForm form = NewForm (!register ? "Login" : "Register");
             form.AddField ("SID", CloudSave_UserSession.session_id);
             form.AddField ("Mail", CloudSave_Utils.AES_encrypt (email));
             form.AddField("Password", CloudSave_Utils.AES_encrypt(password, true));
@@ -64,16 +60,9 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
               form.AddField ("SaveName", GetSaveName ());
               form.AddField ("DataMD5", localMD5);
 			}
-            WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
-            InfoMessage ("tCloudInformationSend");
+            WWW w = Send (form);
             yield return w;
-            if (CloudSave_Debug.debugLog) {
-                Debug.Log (w.text);
-            }
-            if (w.error != null) {
-                InfoMessage ("tCloudServerCantBeReached");
-                Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
-            } else {
+            if (Answered (w)) {
                 if (w.text.Contains ("<LOGIN_OK>")) {
                     this.loginResult = true;
 				    string serverMD5;

@@ -13,21 +13,10 @@ public class CloudSave_ServerCoroutine_OpenSSLSession : CloudSave_ServerCoroutin
   public override IEnumerator Run () {
     CallOnStart ();
     openSessionResult = false;
-    WWWForm form = new WWWForm ();
-    form.AddField ("Action", "OpenSSLSession");
-    form.AddField ("Hash", CloudSave_Config.gameHashCode);
-    form.AddField ("GameName", GetGameID ());
-    form.AddField ("GameVersion", GetGameVersion ());
-    WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
-    InfoMessage ("tCloudInformationSend");
+    WWWForm form = NewForm ("OpenSSLSession");
+    WWW w = Send (form);
     yield return w;
-    if (CloudSave_Debug.debugLog) {
-      Debug.Log (w.text);
-    }
-    if (w.error != null) {
-      InfoMessage ("tCloudServerCantBeReached");
-      Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
-    } else {
+    if (Answered (w)) {
       string tmpStr;
       if (CloudSave_Utils.GetValueOfTag (w.text, "<SESSION_ID=", out tmpStr)) {
         CloudSave_UserSession.session_id = tmpStr;

@@ -23,23 +23,12 @@ public class CloudSave_ServerCoroutine_SendResetPassword : CloudSave_ServerCorou
       openSLL.Destroy ();
     }
     if (CloudSave_UserSession.IsEncryptionEstablished () && !email.Equals (string.Empty)) {
-      WWWForm form = new WWWForm ();
-      form.AddField ("Action", "SendResetPassword");
-      form.AddField ("Hash", CloudSave_Config.gameHashCode);
-      form.AddField ("GameName", GetGameID ());
-      form.AddField ("GameVersion", GetGameVersion ());
+      WWWForm form = NewForm ("SendResetPassword");
       form.AddField ("SID", CloudSave_UserSession.session_id);
       form.AddField ("Mail", CloudSave_Utils.AES_encrypt (email));
-      WWW w = new WWW (CloudSave_Utils.GetUrlWithSecureProtocol(CloudSave_Config.URLtoServer), form);
-      InfoMessage ("tCloudInformationSend");
+      WWW w = Send (form);
       yield return w;
-      if (CloudSave_Debug.debugLog) {
-        Debug.Log (w.text);
-      }
-      if (w.error != null) {
-        InfoMessage ("tCloudServerCantBeReached");
-        Debug.LogError ("Server can't be reached. Did you configure the CloudSave_Config.cs script ?\nMake sure the Server.php script is well placed, and your CloudSave_Config.cs (in game) AND CloudSave_Config.php (on server) scripts are corrects.\n" + w.error);
-      } else {
+      if (Answered (w)) {
         if (w.text.Contains ("<RESET_OK>")) {
           sendResetPasswordResult = true;
         }else {
