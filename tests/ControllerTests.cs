@@ -76,6 +76,20 @@ public class ControllerTests : GameTest
 		Assert.Equal(new[] { "Turn", "Turn right", "" }, new[] { a._descriptiveName, a._positiveDescriptiveName, a._negativeDescriptiveName });
 	}
 
+	[Fact]
+	public void ClosingTheControlsSetupRunsTheCallbackOnce()
+	{
+		StartInput();
+		ControlMapper mapper = Object.FindObjectsOfType<ControlMapper>().Single();
+		int closed = 0;
+		Assert.True(ControllerInput.OpenControlsSetup(() => closed++));
+		mapper.Close(true);
+		Assert.Equal(1, closed);
+		mapper.Open();
+		mapper.Close(true);
+		Assert.Equal(1, closed);
+	}
+
 	static string Shown()
 	{
 		Font font;

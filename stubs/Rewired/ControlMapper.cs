@@ -10,9 +10,19 @@ namespace Rewired.UI.ControlMapper
 		public bool showKeyboard = true;
 		public bool showMouse = true;
 		public event Action onScreenClosed;
+		bool isOpen;
 
 		public void Open()
 		{
+			isOpen = true;
+		}
+
+		// The player closes the screen.
+		public void Close(bool save)
+		{
+			if (!isOpen) return;
+			isOpen = false;
+			if (onScreenClosed != null) onScreenClosed();
 		}
 	}
 }
