@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using Rewired;
 using Rewired.UI.ControlMapper;
 using UnityEngine;
@@ -62,18 +63,25 @@ public class ControllerTests : GameTest
 		Assert.Empty(Errors());
 	}
 
+	// Rewired keeps these texts in private fields.
+	static FieldInfo Private(object o, string field)
+	{
+		return o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance);
+	}
+
 	[Fact]
 	public void StartupTranslatesTheActionNamesAndTheSetupScreenFromAFreshCopy()
 	{
-		ReInput.mapping.GetAction("FlyHorizontal")._positiveDescriptiveName = "Right";
+		InputAction a = ReInput.mapping.GetAction("FlyHorizontal");
+		Private(a, "_positiveDescriptiveName").SetValue(a, "Right");
 		ControllerInput.ForceCreate();
 		ControlMapper mapper = Object.FindObjectsOfType<ControlMapper>().Single();
 		LanguageData original = mapper.language;
-		original._cancel = "Back";
+		Private(original, "_cancel").SetValue(original, "Back");
 		Engine.Run(3);
-		Assert.Equal(new[] { "Cancel", "Back" }, new[] { mapper.language._cancel, original._cancel });
-		InputAction a = ReInput.mapping.GetAction("FlyHorizontal");
-		Assert.Equal(new[] { "Turn", "Turn right", "" }, new[] { a._descriptiveName, a._positiveDescriptiveName, a._negativeDescriptiveName });
+		Assert.Equal(new object[] { "Cancel", "Back" }, new[] { mapper.language, original }.Select(l => Private(l, "_cancel").GetValue(l)));
+		string[] names = { "_descriptiveName", "_positiveDescriptiveName", "_negativeDescriptiveName" };
+		Assert.Equal(new object[] { "Turn", "Turn right", "" }, names.Select(n => Private(a, n).GetValue(a)));
 	}
 
 	[Fact]

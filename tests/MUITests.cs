@@ -50,21 +50,37 @@ public class MUITests : EngineTest
 		Assert.Equal(0.25f, sound.GetVal(), 4);
 		Assert.Equal(-0.2f, music.square.localPosition.y, 4);
 
+		// With update on, a value stored elsewhere moves the square and stays.
+		music.update = true;
+		MUI_data.SetFloat(eSlider.music, 0.75f);
+		Engine.Frame();
+		Assert.Equal(0.75f, MUI_data.GetFloat(eSlider.music), 4);
+		Assert.Equal(0.2f, music.square.localPosition.y, 4);
+
 		music.SetCustomVal(1);
 		MUI_Input.hitPointMUI = new Vector3(0, 0, 0);
 		music.SendMessage("Click");
 		Assert.Equal(0.5f, music.GetCustomVal(), 4);
-		Assert.Equal(0.25f, MUI_data.GetFloat(eSlider.music), 4);
+		Assert.Equal(0.75f, MUI_data.GetFloat(eSlider.music), 4);
+		changed = -1;
+		Engine.Frame();
+		Assert.Equal(-1f, changed);
+	}
+
+	class PlaysInAwake : MonoBehaviour
+	{
+		void Awake() { MUI_Sound.Play(0); }
 	}
 
 	[Fact]
 	public void SoundPlaysItsClipAtTheInterfaceVolume()
 	{
 		AudioClip click = new AudioClip { length = 1 };
+		MUI_Sound.SoundParameters[] param = { new MUI_Sound.SoundParameters { clip = click, volume = 0.8f, pitch = 1.5f } };
 		GameObject g = new GameObject("Sound");
 		g.SetActive(false);
 		AudioSource source = g.AddComponent<AudioSource>();
-		g.AddComponent<MUI_Sound>().soundParam = new[] { new MUI_Sound.SoundParameters { clip = click, volume = 0.8f, pitch = 1.5f } };
+		g.AddComponent<MUI_Sound>().soundParam = param;
 		g.SetActive(true);
 		GameObject copy = Object.Instantiate(g);
 		Engine.Frame();
@@ -79,6 +95,18 @@ public class MUITests : EngineTest
 		MUI_Sound.Play(0);
 		Assert.True(source.isPlaying);
 		Assert.Equal((click, 0.4f, 1.5f), (source.clip, source.volume, source.pitch));
+
+		// Played from an Awake that runs before the sound's own: it plays, and the sound stays.
+		Object.Destroy(g);
+		Engine.Frame();
+		GameObject early = new GameObject("EarlySound");
+		early.SetActive(false);
+		early.AddComponent<PlaysInAwake>();
+		source = early.AddComponent<AudioSource>();
+		early.AddComponent<MUI_Sound>().soundParam = param;
+		early.SetActive(true);
+		Engine.Frame();
+		Assert.True(early != null && source.isPlaying);
 	}
 
 	[Theory]

@@ -110,6 +110,7 @@ public class ToolkitTests : EngineTest
 		Mesh tri = new Mesh();
 		tri.vertices = new[] { new Vector3(0, 0, 0), new Vector3(1, 0, 0), new Vector3(0, 1, 0) };
 		tri.normals = new[] { Vector3.back, Vector3.back, Vector3.back };
+		tri.tangents = new[] { new Vector4(1, 0, 0, -1), new Vector4(1, 0, 0, -1), new Vector4(1, 0, 0, -1) };
 		tri.uv = new Vector2[3];
 		tri.triangles = new[] { 0, 1, 2 };
 
@@ -120,6 +121,7 @@ public class ToolkitTests : EngineTest
 		MeshRenderer wing = Part("Wing", plane.transform, tri, "metal", Vector3.one);
 		MeshRenderer mirrored = Part("-", plane.transform, tri, "metal", new Vector3(-1, 1, 1));
 		MeshRenderer glass = Part("Cockpit", plane.transform, tri, "glass", Vector3.one);
+		glass.transform.localRotation = Quaternion.Euler(0, 90, 0);
 		Part("x", plane.transform, tri, "skip", Vector3.one);
 		Part("Hidden", plane.transform, tri, "skip", Vector3.one).gameObject.SetActive(false);
 		plane.transform.position = new Vector3(10, 0, 0);
@@ -132,6 +134,10 @@ public class ToolkitTests : EngineTest
 		Assert.Equal(new[] { 0, 1, 2, 3, 5, 4 }, m.GetTriangles(0));
 		Assert.Equal(new[] { 6, 7, 8 }, m.GetTriangles(1));
 		Assert.Equal(new Vector3(-1, 0, 0), m.vertices[4]);
+		// A turned part's tangents turn with its normals.
+		Vector3 n = m.normals[6];
+		Vector4 t = m.tangents[6];
+		Assert.Equal(new[] { -1f, 0, 0, 0, 0, -1, -1 }, new[] { n.x, n.y, n.z, t.x, t.y, t.z, t.w }.Select(f => (float)System.Math.Round(f, 4)));
 		Assert.False(wing.enabled || mirrored.enabled || glass.enabled);
 	}
 

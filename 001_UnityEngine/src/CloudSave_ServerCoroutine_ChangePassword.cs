@@ -39,8 +39,8 @@ public class CloudSave_ServerCoroutine_ChangePassword : CloudSave_ServerCoroutin
           Debug.Log (w.text);
           InfoMessage (w.text);
         }
-        w.Dispose ();
       }
+      w.Dispose ();
     }
     CallOnEnd ();
   }

@@ -82,8 +82,8 @@ public class CloudSave_ServerCoroutine_LoadGameSave : CloudSave_ServerCoroutine 
           Debug.Log (w.text);
           InfoMessage (w.text);
         }
-        w.Dispose ();
       }
+      w.Dispose ();
     }
     CallOnEnd ();
   }

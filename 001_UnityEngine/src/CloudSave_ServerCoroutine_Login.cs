@@ -51,7 +51,6 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
                 form.AddField ("Newsletter", newsletter ? 1 : 0);
             form.AddField ("DeviceId", SystemInfo.deviceUniqueIdentifier);
             if (firstLogin) {
-                firstLogin = false;
                 form.AddField ("FirstLogin", "1");
             }
 			string localMD5 = string.Empty;
@@ -65,6 +64,7 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
             if (Answered (w)) {
                 if (w.text.Contains ("<LOGIN_OK>")) {
                     this.loginResult = true;
+                    firstLogin = false;
 				    string serverMD5;
 				    if (localMD5.Length > 0) {
 					  if (w.text.Contains ("<SAVE_DATA>")) {
@@ -115,8 +115,8 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
                     Debug.Log (w.text);
                     InfoMessage (w.text);
                 }
-                w.Dispose();            
             }
+            w.Dispose();
         }
         CallOnEnd();
     }

@@ -30,8 +30,8 @@ public class CloudSave_ServerCoroutine_OpenSSLSession : CloudSave_ServerCoroutin
         Debug.Log (w.text);
         InfoMessage (w.text);
       }
-      w.Dispose ();
     }
+    w.Dispose ();
     CallOnEnd ();
   }
 

@@ -35,8 +35,8 @@ public class CloudSave_ServerCoroutine_SendResetPassword : CloudSave_ServerCorou
           Debug.Log (w.text);
           InfoMessage (w.text);
         }
-        w.Dispose ();
       }
+      w.Dispose ();
     }
     CallOnEnd ();
   }

@@ -42,8 +42,8 @@ public class CloudSave_ServerCoroutine_StoreGameSave : CloudSave_ServerCoroutine
           Debug.Log (w.text);
           InfoMessage (w.text);
         }
-        w.Dispose ();
       }
+      w.Dispose ();
     }
     CallOnEnd ();
   }

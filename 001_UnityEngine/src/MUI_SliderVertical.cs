@@ -42,9 +42,12 @@ public class MUI_SliderVertical : MonoBehaviour
 
     void Update()
     {
-        // Process recomputes from the current MUI_Input.hitPointMUI, not from the stored value.
-        if (update && MUI_data.GetFloat(val) != newVal)
-            Process();
+        // A value that other code stores in MUI_data moves the square; custom mode doesn't read it.
+        if (update && !isCustom && MUI_data.GetFloat(val) != newVal)
+        {
+            newVal = MUI_data.GetFloat(val);
+            UpdateSquarePos();
+        }
     }
 
     public void UpdateSquarePos()

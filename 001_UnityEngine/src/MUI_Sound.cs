@@ -23,7 +23,7 @@ public class MUI_Sound : MonoBehaviour
         audios = GetComponent<AudioSource>();
 
         // The first instance survives scene loads; any later copy destroys its own GameObject.
-        if (instance != null)
+        if (instance != null && instance != this)
         {
             Destroy(gameObject);
             return;
@@ -42,7 +42,10 @@ public class MUI_Sound : MonoBehaviour
         Object[] go = FindObjectsOfType(typeof(MUI_Sound));
 
         if (go.Length > 0)
+        {
             instance = go[0] as MUI_Sound;
+            instance.audios = instance.GetComponent<AudioSource>();
+        }
     }
 
     public static void Play(int num)

@@ -95,7 +95,7 @@ public class MergeMesh : MonoBehaviour {
 			tr[indexO] = t0;
 			indexO ++;
 			Renderer r = t0.GetComponent<Renderer> ();
-			for (int i=0; i<r.materials.Length; i++){
+			for (int i=0; i<r.sharedMaterials.Length; i++){
 				AddMaterial(r.sharedMaterials[i]);
 			}
 			r.enabled = false;
@@ -110,7 +110,7 @@ public class MergeMesh : MonoBehaviour {
 
 	public void CountData(Mesh m, Vector3[] mvertices, Renderer r){
 		indexV  += mvertices.Length;
-		for (int i=0; i<r.materials.Length; i++){
+		for (int i=0; i<r.sharedMaterials.Length; i++){
 			int k=GetMaterialIndex(r.sharedMaterials[i]);
 
 			indexT[k] += m.GetTriangles(i).Length;
@@ -182,16 +182,17 @@ public class MergeMesh : MonoBehaviour {
 			normals[i+indexV] = rotation*mnormals[i];
 
 			if (mtangents.Length>0){
-				tangents[i+indexV] = mtangents[i];
+				Vector3 tangent = rotation*mtangents[i];
+				tangents[i+indexV] = new Vector4(tangent.x, tangent.y, tangent.z, mtangents[i].w);
 
 			}else{
 
-				tangents[i+indexV] = new Vector4(1, 0, 0, 0);
+				tangents[i+indexV] = new Vector4(1, 0, 0, 1);
 			}
 		}
 
 		Renderer r= t.GetComponent<Renderer> ();
-		for (int n=0; n<r.materials.Length; n++){
+		for (int n=0; n<r.sharedMaterials.Length; n++){
 			int k=GetMaterialIndex(r.sharedMaterials[n]);
 
 			int[] mtries = m.GetTriangles(n);
@@ -251,6 +252,7 @@ public class MergeMesh : MonoBehaviour {
 		
 		// This static total accumulates across every instance and every merge.
 		verticesCnt+=vertices.Length;
+		mesh.indexFormat = vertices.Length > 65535 ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
 		mesh.vertices = vertices;
 		mesh.normals = normals;
 		mesh.uv = uv;

@@ -13,7 +13,7 @@ public class BlockFrontDecal : MonoBehaviour
   {
     if (front)
       Show(!PlayerPlanes.planeBody.blockFrontDecal);
-    if (side)
+    if (side && !(front && PlayerPlanes.planeBody.blockFrontDecal))
       Show(!PlayerPlanes.planeBody.blockSideDecal);
   }
 

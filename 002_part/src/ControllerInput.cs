@@ -189,10 +189,10 @@ public class ControllerInput : MonoBehaviour {
 
 		LanguageData langDataCopy=Instantiate(langDataOrg) as LanguageData;
 
-		var fields = typeof(LanguageData).GetFields (BindingFlags.Public | BindingFlags.Instance);
+		var fields = typeof(LanguageData).GetFields (BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 		foreach (var field in fields) {
 			if (field.FieldType == typeof(System.String)) {
-				// Every public string field of LanguageData can be overridden by key
+				// Every string field of LanguageData can be overridden by key
 				// "tRI<FieldName>". Fields without a key keep the asset's text.
 				var name="tRI" + field.Name;
 				if (Trl.Has (name)) {
@@ -203,9 +203,9 @@ public class ControllerInput : MonoBehaviour {
 		controlMapper.language = langDataCopy;
 
         //	update InputAction.(negative)descriptiveName
-        FieldInfo fi_descriptiveName = typeof(InputAction).GetField("_descriptiveName", BindingFlags.Public | BindingFlags.Instance);
-        FieldInfo fi_positiveDescriptiveName = typeof(InputAction).GetField("_positiveDescriptiveName", BindingFlags.Public | BindingFlags.Instance);
-        FieldInfo fi_negativeDescriptiveName = typeof(InputAction).GetField("_negativeDescriptiveName", BindingFlags.Public | BindingFlags.Instance);
+        FieldInfo fi_descriptiveName = typeof(InputAction).GetField("_descriptiveName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        FieldInfo fi_positiveDescriptiveName = typeof(InputAction).GetField("_positiveDescriptiveName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
+        FieldInfo fi_negativeDescriptiveName = typeof(InputAction).GetField("_negativeDescriptiveName", BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
         // If any of the three fields isn't found, no action names are changed.
         if (fi_descriptiveName != null && fi_positiveDescriptiveName != null && fi_negativeDescriptiveName != null)
         {

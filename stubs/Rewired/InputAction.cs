@@ -3,9 +3,9 @@ namespace Rewired
 {
 	public class InputAction
 	{
-		public string _descriptiveName;
-		public string _positiveDescriptiveName = "";
-		public string _negativeDescriptiveName = "";
+		private string _descriptiveName;
+		private string _positiveDescriptiveName = "";
+		private string _negativeDescriptiveName = "";
 
 		public InputAction(string name)
 		{

@@ -5,15 +5,15 @@ namespace Rewired.UI.ControlMapper
 {
 	public class LanguageData : ScriptableObject
 	{
-		public string _yes = "Yes";
-		public string _no = "No";
-		public string _add = "Add";
-		public string _replace = "Replace";
-		public string _remove = "Remove";
-		public string _cancel = "Cancel";
-		public string _none = "None";
-		public string _okay = "Okay";
-		public string _done = "Done";
-		public string _default = "Default";
+		private string _yes = "Yes";
+		private string _no = "No";
+		private string _add = "Add";
+		private string _replace = "Replace";
+		private string _remove = "Remove";
+		private string _cancel = "Cancel";
+		private string _none = "None";
+		private string _okay = "Okay";
+		private string _done = "Done";
+		private string _default = "Default";
 	}
 }

@@ -11,6 +11,7 @@ namespace UnityEngine
 		public Vector2[] uv = new Vector2[0];
 		public Vector2[] uv2 = new Vector2[0];
 		public Color[] colors = new Color[0];
+		public Rendering.IndexFormat indexFormat;
 		readonly List<int[]> submeshes = new List<int[]> { new int[0] };
 		Bounds meshBounds;
 
