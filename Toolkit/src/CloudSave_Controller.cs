@@ -48,7 +48,7 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
 
     protected bool destroyingUnwantedThis = false;
 
-    protected bool startFirtScreen = false;
+    protected bool startFirstScreen = false;
 
     protected bool manualFirstLoginScreen = false;
 
@@ -98,7 +98,7 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
 
         // The first controller becomes the persistent singleton. A duplicate from a reloaded scene
         // hands its scene-bound screen references to the survivor and destroys itself.
-        // startFirtScreen makes the survivor rebuild its screens on its next Update, not during
+        // startFirstScreen makes the survivor rebuild its screens on its next Update, not during
         // this Awake.
         if (instance == null) {
             instance = this;
@@ -114,8 +114,8 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
             instance.changePasswordScreen = changePasswordScreen;
             instance.resetPasswordScreen = resetPasswordScreen;
             instance.messageScreen = messageScreen;
-            instance.startFirtScreen = true;
-            // Update, Start and OnLevelLoaded check this flag so the doomed copy does nothing in
+            instance.startFirstScreen = true;
+            // Update and OnLevelLoaded check this flag so the doomed copy does nothing in
             // the frame before Destroy takes effect.
             destroyingUnwantedThis = true;
             Destroy(this.gameObject);
@@ -137,8 +137,8 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
         if (destroyingUnwantedThis)
             return;
 
-        if (startFirtScreen) {
-            startFirtScreen = false;
+        if (startFirstScreen) {
+            startFirstScreen = false;
             StartFirstScreen();
         }
 
@@ -167,12 +167,6 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
             backgroundStoreStartTime = 0f;
             InfoMessage("tCloudErrorStoreTimeout");
         }
-    }
-
-    void Start()
-    {
-        if (destroyingUnwantedThis)
-            return;
     }
 
     void OnLevelLoaded(Scene scene, LoadSceneMode mode)
@@ -210,41 +204,36 @@ public class CloudSave_Controller : MonoBehaviour, CloudSave_CoroutineCallback
             validLoginInfo = true;
         }
 
-        bool check1 = true;
-        if (check1) {
-            check1 = false;
+        bool firstTime = false;
+        DateTime now = DateTime.Now;
+        string firstTimeString = String.Empty;
+        if (ObscuredPrefs.HasKey(prefsKeyFirstTime)) {
+            firstTimeString = ObscuredPrefs.GetString(prefsKeyFirstTime);
+        }
+        if (firstTimeString.Length == 0) {
+            firstTime = true;
+        }
+        else {
+            // The stored value was written with the "s" format in StartFirstScreen.
+            // DateTime.Parse throws if the stored string is not a parseable date.
+            DateTime prevDateTime = DateTime.Parse(firstTimeString);
+            TimeSpan span = now - prevDateTime;
 
-            bool firstTime = false;
-            DateTime now = DateTime.Now;
-            string firstTimeString = String.Empty;
-            if (ObscuredPrefs.HasKey(prefsKeyFirstTime)) {
-                firstTimeString = ObscuredPrefs.GetString(prefsKeyFirstTime);
-            }
-            if (firstTimeString.Length == 0) {
+            // The first launch day still counts as the first time. For example, stored 09:00
+            // and now 18:00 on the same date give span.Days 0 and equal Day, so firstTime is
+            // true. Only the day of the month is compared, not the month or year.
+            if (span.Days <= 0 && prevDateTime.Day == now.Day) {
                 firstTime = true;
             }
-            else {
-                // The stored value was written with the "s" format in StartFirstScreen.
-                // DateTime.Parse throws if the stored string is not a parseable date.
-                DateTime prevDateTime = DateTime.Parse(firstTimeString);
-                TimeSpan span = now - prevDateTime;
-
-                // The first launch day still counts as the first time. For example, stored 09:00
-                // and now 18:00 on the same date give span.Days 0 and equal Day, so firstTime is
-                // true. Only the day of the month is compared, not the month or year.
-                if (span.Days <= 0 && prevDateTime.Day == now.Day) {
-                    firstTime = true;
-                }
-            }
-
-            // On the first day, with no email ever stored, the cloud scene is skipped.
-            if (firstTime && !ObscuredPrefs.HasKey(prefsKeyEmail)) {
-                return false;
-            }
-
-            if (validLoginInfo)
-                wasLoggedIn = true;
         }
+
+        // On the first day, with no email ever stored, the cloud scene is skipped.
+        if (firstTime && !ObscuredPrefs.HasKey(prefsKeyEmail)) {
+            return false;
+        }
+
+        if (validLoginInfo)
+            wasLoggedIn = true;
 
         if (wasLoggedIn)
             return false;

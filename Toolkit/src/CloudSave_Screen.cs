@@ -64,13 +64,13 @@ public class CloudSave_Screen : MonoBehaviour, CloudSave_CoroutineCallback
 	{
 		string strResult;
 		string errorTranslation;
-		string errorBeginMessage;
+		string errorExtCode;
 		
-		if (CloudSave_Utils.ParseErrorCode(msg, out errorTranslation, out errorBeginMessage))
+		if (CloudSave_Utils.ParseErrorCode(msg, out errorTranslation, out errorExtCode))
 		{
 			strResult = CloudSave_GameInterface.instance.TranslateText(errorTranslation);
-			if (errorBeginMessage.Length > 0)
-				strResult = strResult + " " + errorBeginMessage;
+			if (errorExtCode.Length > 0)
+				strResult = strResult + " " + errorExtCode;
 		}
 		else
 			strResult = CloudSave_GameInterface.instance.TranslateText(msg);
@@ -80,13 +80,11 @@ public class CloudSave_Screen : MonoBehaviour, CloudSave_CoroutineCallback
 	protected void TranslateScreenTexts()
 	{
 		Text[] childrens = gameObject.GetComponentsInChildren<Text>(true);
-		Text	txt;
 		
 		foreach(Text child in childrens)
 		{
-			txt = child;
-			if (txt.text.Length > 0 && txt.text[0] == 't')
-				txt.text = TranslateText(txt.text);
+			if (child.text.Length > 0 && child.text[0] == 't')
+				child.text = TranslateText(child.text);
 		}
 	}
 }

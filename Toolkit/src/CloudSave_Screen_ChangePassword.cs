@@ -31,7 +31,7 @@ public class CloudSave_Screen_ChangePassword : CloudSave_Screen
 
     public override void ActivateScreen()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         InfoMessage(string.Empty);
         newPassword = string.Empty;
 
@@ -49,7 +49,7 @@ public class CloudSave_Screen_ChangePassword : CloudSave_Screen
             runningCoroutine.Destroy();
             runningCoroutine = null;
         }
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     // Coroutine

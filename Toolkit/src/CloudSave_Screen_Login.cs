@@ -88,7 +88,7 @@ public class CloudSave_Screen_Login : CloudSave_Screen
 
     public override void ActivateScreen()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         if (passwordField != null)
         {
             passwordField.text = string.Empty;
@@ -174,7 +174,7 @@ public class CloudSave_Screen_Login : CloudSave_Screen
             runningCoroutine.Destroy();
             runningCoroutine = null;
         }
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
 
@@ -339,7 +339,7 @@ public class CloudSave_Screen_Login : CloudSave_Screen
             passwordField.text = password;
 
             // With no stored choice, remembering the password defaults to on.
-            bool rememberPasswd = ObscuredPrefs.HasKey("CloudSave_rememberpassword") ? ((ObscuredPrefs.GetInt("CloudSave_rememberpassword")==0)?false:true) : true;
+            bool rememberPasswd = ObscuredPrefs.HasKey("CloudSave_rememberpassword") ? (ObscuredPrefs.GetInt("CloudSave_rememberpassword") != 0) : true;
             rememberPasswordToggle.isChecked = rememberPasswd;
         }
     }
@@ -415,7 +415,7 @@ public class CloudSave_Screen_Login : CloudSave_Screen
         }
 
         runningCoroutine = CloudSave_ServerCoroutine.Instantiate(CloudSave_ServerCoroutine.CoroutineType.Login, this) as CloudSave_ServerCoroutine_Login;
-        // Login uploads the exported local save; registration sends an empty one.
+        // Login passes the exported local save to compare with the cloud copy; registration passes none.
         runningCoroutine.InitParams(mode == Mode.Register, email, password, newsletter, mode != Mode.Register ? CloudSave_GameInterface.instance.ExportGameSave() : string.Empty);
         StartCoroutine(runningCoroutine.Run());
     }

@@ -20,9 +20,9 @@ public class CloudSave_ServerCoroutine_ChangePassword : CloudSave_ServerCoroutin
     CallOnStart ();
     changePasswordResult = false;
     if (!CloudSave_UserSession.IsEncryptionEstablished()) {
-      CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (callback));
-      yield return StartCoroutine (openSLL.Run ());
-      openSLL.Destroy ();
+      CloudSave_ServerCoroutine openSession = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (callback));
+      yield return StartCoroutine (openSession.Run ());
+      openSession.Destroy ();
     }
     if (CloudSave_UserSession.IsEncryptionEstablished() && CloudSave_UserSession.IsLoggedIn () && !oldPassword.Equals (string.Empty) && !newPassword.Equals (string.Empty)) {
       WWWForm form = NewForm ("ChangePassword");

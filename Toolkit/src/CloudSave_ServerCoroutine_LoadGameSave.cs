@@ -18,15 +18,15 @@ public class CloudSave_ServerCoroutine_LoadGameSave : CloudSave_ServerCoroutine 
   }
   public static bool ParseSaveFromServer (string text, out string outSave) {
     outSave = string.Empty;
-    string O = "<SAVE_DATA>";
-    string C = "</SAVE_DATA>";
-    int oStart = text.IndexOf (O);
+    string oTag = "<SAVE_DATA>";
+    string cTag = "</SAVE_DATA>";
+    int oStart = text.IndexOf (oTag);
     if (oStart < 0)
       return false;
-    oStart += O.Length;
-    int cStart = text.IndexOf (C, oStart);
+    oStart += oTag.Length;
+    int cStart = text.IndexOf (cTag, oStart);
     if (cStart < 0) {
-      Debug.LogError ("server save - " + C + " missing" + text);
+      Debug.LogError ("server save - " + cTag + " missing" + text);
       return false;
     }		
     outSave = text.Substring (oStart, cStart - oStart);
@@ -43,15 +43,15 @@ public class CloudSave_ServerCoroutine_LoadGameSave : CloudSave_ServerCoroutine 
   }
   public static bool ParseSaveMD5FromServer (string text, out string outMD5) {
     outMD5 = string.Empty;
-    string O = "<DATA_MD5>";
-    string C = "</DATA_MD5>";
-    int oStart = text.IndexOf (O);
+    string oTag = "<DATA_MD5>";
+    string cTag = "</DATA_MD5>";
+    int oStart = text.IndexOf (oTag);
     if (oStart < 0)
       return false;
-    oStart += O.Length;
-    int cStart = text.IndexOf (C, oStart);
+    oStart += oTag.Length;
+    int cStart = text.IndexOf (cTag, oStart);
     if (cStart < 0) {
-      Debug.LogError ("server save - " + C + " missing" + text);
+      Debug.LogError ("server save - " + cTag + " missing" + text);
       return false;
     }		
     outMD5 = text.Substring (oStart, cStart - oStart);
@@ -62,9 +62,9 @@ public class CloudSave_ServerCoroutine_LoadGameSave : CloudSave_ServerCoroutine 
     this.loadedSave = string.Empty;
     loadSaveResult = false;
     if (!CloudSave_UserSession.IsEncryptionEstablished()) {
-      CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (this.callback));
-      yield return StartCoroutine (openSLL.Run ());
-      openSLL.Destroy ();
+      CloudSave_ServerCoroutine openSession = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (this.callback));
+      yield return StartCoroutine (openSession.Run ());
+      openSession.Destroy ();
     }
     if (CloudSave_UserSession.IsEncryptionEstablished () && CloudSave_UserSession.IsLoggedIn ()) {
       WWWForm form = NewForm ("LoadGameSave");

@@ -38,9 +38,9 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
         CallOnStart();
         loginResult = false;
         if (!CloudSave_UserSession.IsEncryptionEstablished()) {
-            CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly(this.callback));
-            yield return StartCoroutine (openSLL.Run ());
-		    openSLL.Destroy ();
+            CloudSave_ServerCoroutine openSession = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly(this.callback));
+            yield return StartCoroutine (openSession.Run ());
+		    openSession.Destroy ();
         }
         if (CloudSave_UserSession.IsEncryptionEstablished () && !email.Equals (string.Empty) && !password.Equals (string.Empty)) {
             WWWForm form = NewForm (!register ? "Login" : "Register");
@@ -71,7 +71,6 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
 				        this.loadSaveResult = CloudSave_ServerCoroutine_LoadGameSave.ParseSaveFromServer(w.text, out this.loadedSave);
 					  } else if (w.text.Contains ("<DATA_MD5>")) {
                         // serverMD5 will equal to local copy if it was saved 
-					    serverMD5 = string.Empty;
 					    if (CloudSave_ServerCoroutine_LoadGameSave.ParseSaveMD5FromServer(w.text, out serverMD5)) {
 						  if (serverMD5 == localMD5) {
 							loadSaveResult = true;
@@ -92,7 +91,7 @@ public class CloudSave_ServerCoroutine_Login : CloudSave_ServerCoroutine {
                     if (CloudSave_Utils.GetIntValueOfTag (w.text, "<ACCOUNT_ID=", out iTemp))
                         CloudSave_UserSession.logged_account_id = (uint)iTemp;
                     if (CloudSave_Utils.GetIntValueOfTag (w.text, "<NEWSLETTER=", out iTemp))
-                        CloudSave_UserSession.newsletter_agree = (iTemp == 0 ? false : true);
+                        CloudSave_UserSession.newsletter_agree = (iTemp != 0);
 					string tmpStr;                
                     if (CloudSave_Utils.GetValueOfTag (w.text, "<PLAYER_NAME=", out tmpStr)) 
 						CloudSave_UserSession.logged_player_name = CloudSave_Utils.DecodeBase64 (tmpStr);

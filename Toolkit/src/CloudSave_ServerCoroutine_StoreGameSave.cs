@@ -21,9 +21,9 @@ public class CloudSave_ServerCoroutine_StoreGameSave : CloudSave_ServerCoroutine
     CallOnStart ();
     storeSaveResult = false;
     if (!CloudSave_UserSession.IsEncryptionEstablished()) {
-      CloudSave_ServerCoroutine openSLL = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (this.callback));
-      yield return StartCoroutine (openSLL.Run ());
-      openSLL.Destroy ();
+      CloudSave_ServerCoroutine openSession = CloudSave_ServerCoroutine.Instantiate (CoroutineType.OpenSSLSession, new CloudSave_CoroutineCallback_InfoOnly (this.callback));
+      yield return StartCoroutine (openSession.Run ());
+      openSession.Destroy ();
     }
     if (CloudSave_UserSession.IsEncryptionEstablished () && CloudSave_UserSession.IsLoggedIn ()) {
       WWWForm form = NewForm ("StoreGameSave");

@@ -95,17 +95,17 @@ public static class CloudSave_UserSession {
       char digit = uidAlphabet [0]; // the 0 digit - A
       suid = digit + suid;
     }
-    if (suid.Length != 7) // should never happen
+    if (suid.Length != uidLength) // should never happen
       Debug.LogError ("suid - invalid length");
     return suid;
   }
   static public bool GetAccountIDFromStringUID (string suid, out uint id) {
     id = 0;
-    if (suid.Length != 7)
+    if (suid.Length != uidLength)
       return false;
     suid = suid.ToUpper (); // so lovecraft - > chaos protection       
     uint num = 0;
-    for (int i = 0; i < 7; i++) {
+    for (int i = 0; i < uidLength; i++) {
       char digit = suid [i];
       int digitIndex = 0;
       for (; digitIndex < uidAlphabet.Length; digitIndex++)

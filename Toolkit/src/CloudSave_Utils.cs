@@ -98,7 +98,7 @@ public static class CloudSave_Utils {
   }
 
   public static string[] GetValuesInsideTags (string text, string tag) {
-    List<string> qTexts = new List<string>();
+    List<string> values = new List<string>();
     string oTag = "<" + tag + ">";
     string cTag = "</" + tag + ">";
     for (int t=0; t<text.Length;) {
@@ -109,25 +109,25 @@ public static class CloudSave_Utils {
       int ctagStart = text.IndexOf (cTag, oTagStart);
       if (ctagStart < 0)
         break;
-      qTexts.Add (text.Substring (oTagStart, ctagStart - oTagStart));
+      values.Add (text.Substring (oTagStart, ctagStart - oTagStart));
       t = oTagStart + cTag.Length;
     }
-    return qTexts.ToArray();
+    return values.ToArray();
   }
 
   public static Dictionary<string, string> ParseKeysAssignedValues (string text, char delimeter) {
     Dictionary<string, string> outDic = new Dictionary<string, string> ();
-    string[] KeyValues = text.Split (delimeter);
-    for (int i=0; i<KeyValues.Length; i++) {
-      string g = KeyValues [i].Trim ();
-      if (g.Length == 0)
+    string[] entries = text.Split (delimeter);
+    for (int i=0; i<entries.Length; i++) {
+      string entry = entries [i].Trim ();
+      if (entry.Length == 0)
         continue;
-      int idxEqual = g.IndexOf ('=');
+      int idxEqual = entry.IndexOf ('=');
       if (idxEqual < 0) {
-        outDic[g] = string.Empty;
+        outDic[entry] = string.Empty;
       } else {
-        string key = g.Substring (0, idxEqual).Trim ();
-        string value = g.Substring (idxEqual + 1).Trim ();              
+        string key = entry.Substring (0, idxEqual).Trim ();
+        string value = entry.Substring (idxEqual + 1).Trim ();              
         outDic [key] = value;
       }
     }
@@ -140,8 +140,7 @@ public static class CloudSave_Utils {
 	if (tagStart >= 0) {
 	  int valStart = text.IndexOf ('>', tagStart);
 	  if (valStart >= 0) {
-		string val = text.Substring (tagStart + valTag.Length, valStart - (tagStart + valTag.Length));
-		outval = val;
+		outval = text.Substring (tagStart + valTag.Length, valStart - (tagStart + valTag.Length));
 		return true;
 	  }
 	}
@@ -205,8 +204,6 @@ public static class CloudSave_Utils {
 	  int proto = url.IndexOf ("//");
 	  if (proto >= 0)
 		proto++;
-	  else
-		proto = -1;
 	  int firstSlash = url.IndexOf ("/", proto + 1); // website name / everything up to first / 
 	  if (firstSlash < 0)
 		return url; // strange url - does not have a path
