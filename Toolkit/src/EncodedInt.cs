@@ -38,16 +38,14 @@ public struct EncodedInt
     }
 
     /// <summary>
-    /// Backdoor on the constructor with no parameters
+    /// Implicit conversion from int
     /// </summary>
     /// <param name="value">value to encode</param>
     /// <returns></returns>
     public static implicit operator EncodedInt(int value)
     {
         // No key is made here; it is created lazily by the first getValue or setValue.
-        EncodedInt enc = new EncodedInt(value);
-
-        return enc;
+        return new EncodedInt(value);
     }
 
     /// <summary>
@@ -131,7 +129,7 @@ public struct EncodedInt
     }
 
     /// <summary>
-    /// Will be called only at first GetDecrypted after initialization with original value
+    /// Will be called only at first getValue or setValue after initialization with original value
     /// This will initialize encrypted value out of original,
     /// useful when you set value from inspector,
     /// otherwise these fields will be empty
@@ -164,7 +162,7 @@ public struct EncodedInt
     public override bool Equals(object obj)
     {
         // Only another EncodedInt can match; a boxed int with the same number returns false.
-        if (obj == null || !(obj is EncodedInt))
+        if (!(obj is EncodedInt))
             return false;
 
         EncodedInt s = (EncodedInt)obj;
@@ -174,12 +172,6 @@ public struct EncodedInt
 
     public bool Equals(EncodedInt p)
     {
-        // If parameter is null return false:
-        if ((object)p == null)
-        {
-            return false;
-        }
-
         // Return true if the fields match:
         return getValue() == p.getValue();
     }

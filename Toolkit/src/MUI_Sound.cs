@@ -39,16 +39,16 @@ public class MUI_Sound : MonoBehaviour
         // This covers Play being called before any Awake has set the instance.
         if (instance)
             return;
-        Object[] go = FindObjectsOfType(typeof(MUI_Sound));
+        Object[] sounds = FindObjectsOfType(typeof(MUI_Sound));
 
-        if (go.Length > 0)
+        if (sounds.Length > 0)
         {
-            instance = go[0] as MUI_Sound;
+            instance = sounds[0] as MUI_Sound;
             instance.audios = instance.GetComponent<AudioSource>();
         }
     }
 
-    public static void Play(int num)
+    public static void Play(int clipIndex)
     {
         // Slider values below 0.1 count as muted, so nothing plays.
         if (MUI_data.GetFloat(eSlider.volumeInterface) < 0.1f)
@@ -59,7 +59,7 @@ public class MUI_Sound : MonoBehaviour
         if (!instance)
             return;
 
-        instance.clipToPlay = num;
+        instance.clipToPlay = clipIndex;
         instance.Play();
     }
 

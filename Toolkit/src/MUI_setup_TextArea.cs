@@ -93,7 +93,7 @@ public class MUI_setup_TextArea : MonoBehaviour
     void OnDrawGizmosSelected()
     {
         Vector2 scale = Scale();
-        Vector3 position = new Vector3(0, 0, 0);
+        Vector3 position = Vector3.zero;
         TextMesh t = GetComponent<TextMesh>();
 
         float w = W * scale.x;

@@ -144,12 +144,12 @@ public class MergeMesh : MonoBehaviour {
 
 		// Maps child-local points into this object's local space, because the merged mesh is drawn
 		// under this transform.
-		Matrix4x4 localToWorld = transform.worldToLocalMatrix * t.localToWorldMatrix;
+		Matrix4x4 childToLocal = transform.worldToLocalMatrix * t.localToWorldMatrix;
 		int reverse = 0;
 		if (t.name == "-")
 			reverse=1;
 		// A rotation built from the matrix's z and y columns turns normals without applying scale.
-		Quaternion rotation = Quaternion.LookRotation(localToWorld.GetColumn(2), localToWorld.GetColumn(1));
+		Quaternion rotation = Quaternion.LookRotation(childToLocal.GetColumn(2), childToLocal.GetColumn(1));
 
 		Vector3[] mnormals = m.normals;
 		Vector4[] mtangents = m.tangents;
@@ -158,10 +158,8 @@ public class MergeMesh : MonoBehaviour {
 		Color[] mcolors = m.colors;
 		int i;
 
-		Vector3 newPoint;
 		for (i=0; i<mvertices.Length; i++){
-			newPoint = localToWorld.MultiplyPoint3x4(mvertices[i]);
-			vertices[i+indexV] = newPoint;
+			vertices[i+indexV] = childToLocal.MultiplyPoint3x4(mvertices[i]);
 			uv[i+indexV]=muv[i];
 
 			if (useUV2){
@@ -175,7 +173,7 @@ public class MergeMesh : MonoBehaviour {
 				if (mcolors!=null && mcolors.Length > 0){
 					colors[i+indexV]=mcolors[i];
 				}else{
-					colors[i+indexV]=new Color(1.0f, 1.0f, 1.0f, 1.0f);
+					colors[i+indexV]=Color.white;
 				}
 			}
 
@@ -195,23 +193,23 @@ public class MergeMesh : MonoBehaviour {
 		for (int n=0; n<r.sharedMaterials.Length; n++){
 			int k=GetMaterialIndex(r.sharedMaterials[n]);
 
-			int[] mtries = m.GetTriangles(n);
+			int[] mtriangles = m.GetTriangles(n);
 
-			for (int j=0; j<mtries.Length; j++){
+			for (int j=0; j<mtriangles.Length; j++){
 				if (j%3==1){
 				
 					// With reverse set, the second and third indices of each triangle swap places,
 					// so (a,b,c) becomes (a,c,b). This flips the winding for mirrored parts, and
 					// adding indexV moves the indices past the vertices already written.
-					triangles[k][j + reverse + indexT[k]] =  mtries[j]+ indexV;
+					triangles[k][j + reverse + indexT[k]] =  mtriangles[j]+ indexV;
 				}else if (j%3==2){
-					triangles[k][j - reverse + indexT[k]] =  mtries[j]+ indexV;
+					triangles[k][j - reverse + indexT[k]] =  mtriangles[j]+ indexV;
 				}else{
 					
-					triangles[k][j + indexT[k]] =  mtries[j]+ indexV;
+					triangles[k][j + indexT[k]] =  mtriangles[j]+ indexV;
 				}
 			}
-			indexT[k]+= mtries.Length;
+			indexT[k]+= mtriangles.Length;
 		}
 
 		indexV  += mvertices.Length;
@@ -223,22 +221,20 @@ public class MergeMesh : MonoBehaviour {
 
 		MeshRenderer R = GetComponent<MeshRenderer>();
 		if (!R){
-			gameObject.AddComponent<MeshRenderer>();
-			R = GetComponent<MeshRenderer>();
+			R = gameObject.AddComponent<MeshRenderer>();
 		}
 		
 		MeshFilter F= GetComponent<MeshFilter>();
 		if (F==null){
-			gameObject.AddComponent<MeshFilter>();
-			F= GetComponent<MeshFilter>();
+			F= gameObject.AddComponent<MeshFilter>();
 		}
 
 
-		Material[] materialsItam = new Material[indexM];
+		Material[] usedMaterials = new Material[indexM];
 		for (int i=0; i<indexM; i++){
-			materialsItam[i] = materials[i];
+			usedMaterials[i] = materials[i];
 		}
-		R.sharedMaterials=materialsItam;
+		R.sharedMaterials=usedMaterials;
 		
 		mesh= F.mesh;
 		if (!mesh)
@@ -252,7 +248,7 @@ public class MergeMesh : MonoBehaviour {
 		
 		// This static total accumulates across every instance and every merge.
 		verticesCnt+=vertices.Length;
-		mesh.indexFormat = vertices.Length > 65535 ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
+		mesh.indexFormat = vertices.Length > ushort.MaxValue ? UnityEngine.Rendering.IndexFormat.UInt32 : UnityEngine.Rendering.IndexFormat.UInt16;
 		mesh.vertices = vertices;
 		mesh.normals = normals;
 		mesh.uv = uv;

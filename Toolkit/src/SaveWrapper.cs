@@ -332,9 +332,7 @@ public class SaveWrapper : MonoBehaviour
 			return;
 		}
 
-		string saveStr = jsonSave.Print();
-
-		ObscuredPrefs.SetString(wrapperSaveName, saveStr);
+		ObscuredPrefs.SetString(wrapperSaveName, jsonSave.Print());
 		ObscuredPrefs.Save();
 	}
 }
