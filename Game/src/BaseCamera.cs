@@ -156,8 +156,8 @@ public class BaseCamera : MonoBehaviour {
             
 			if (MUI_Input.zoom || changeView > 0) {
 				if (screenshots) {
-					// Zoom steps are proportional to the current zoom: zoom 100 with zoomVal 0.5
-					// becomes 90.
+					// Zoom steps are proportional to the current zoom: zoom 40 with zoomVal 0.5
+					// becomes 36.
 					zoom = Mathf.Clamp(zoom-0.2f*MUI_Input.zoomVal*zoom, 1f, 50f);
                 } else if (inside.activeSelf) {
                     zoom = Mathf.Clamp(zoom-0.2f*MUI_Input.zoomVal*zoom, zoomHMin, zoomHMax);

@@ -64,8 +64,8 @@ public class BaseMenu : MonoBehaviour
         PlayerPrefs.SetInt("LastBaseNation", Player.GetNation());
 
 		// areaType must be set before Overview, which reads it for the color setup and hue.
-		areaType = (int)missionGenerator.GetBaseAreaType();
-		location = Instantiate(BaseLocation.GetBaseLocationPrefab()) as GameObject;
+		areaType = missionGenerator.GetBaseAreaType();
+		location = Instantiate(BaseLocation.GetBaseLocationPrefab());
         Overview();
 	}
 
@@ -367,11 +367,7 @@ public class BaseMenu : MonoBehaviour
     }
 
     public void Condition_IsTutorialFinished(ShowWhenScriptConditionResult result) {
-        if (Tutorial.IsFinished()) {
-            result.ret = true;
-        } else {
-            result.ret = false;
-        }
+        result.ret = Tutorial.IsFinished();
     }
 
     public void Condition_CanShowButtonEditorUnlocked(ShowWhenScriptConditionResult result) {
@@ -400,7 +396,7 @@ public class BaseMenu : MonoBehaviour
         controllerWindowMenuButtons.SelectNextObjectInDirection(new Vector2(dir, 0.0f));
         if (controllerWindowMenuButtons.GetSelectedObject() != oldSelectedObject &&
                 !Message.IsVisible() &&
-                (menuButtonsSelector1.gameObject.activeInHierarchy || menuButtonsSelector2.gameObject.activeInHierarchy)) {
+                (menuButtonsSelector1.activeInHierarchy || menuButtonsSelector2.activeInHierarchy)) {
             controllerWindowMenuButtons.GetSelectedObject().SendMessage("Click");
         } else {
             lastMenuButtonsSelectionChangedTime = Time.unscaledTime;

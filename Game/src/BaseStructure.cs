@@ -32,6 +32,5 @@ public class BaseStructure : MonoBehaviour
   public static void Reset()
   {
     data = new int[6];
-    for (int i = 0; i < 6; i++) data[i] = 0;
   }
 }

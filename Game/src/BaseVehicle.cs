@@ -34,7 +34,7 @@ public class BaseVehicle : MonoBehaviour
     var prefab = ArmyManager.Get((eNation)Player.GetNation(), type);
     if (prefab != null)
     {
-      var g = Instantiate(prefab, transform.position, transform.rotation) as GameObject;
+      var g = Instantiate(prefab, transform.position, transform.rotation);
       g.SendMessage("SetParty", party);
       // The objective flag is set true before Factory is added, then reset to false right after.
       if (addFactory)

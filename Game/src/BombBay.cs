@@ -143,8 +143,8 @@ public class BombBay : MonoBehaviour
         if (slots == null || slots.Length == 0)
             return;
         
-        GameObject g2 = MissileManager.GetDummy(bombType);
-        if (g2 == null)
+        GameObject dummyPrefab = MissileManager.GetDummy(bombType);
+        if (dummyPrefab == null)
             return;
         
         dummies = new GameObject[slots.Length];
@@ -158,9 +158,9 @@ public class BombBay : MonoBehaviour
             
         for (int i=sid; i<slots.Length && i<bombs+sid; i++) {
             if (slots[i]!=null) {
-                dummies[i] = Instantiate(g2, slots[i].position, slots[i].rotation) as GameObject;
+                dummies[i] = Instantiate(dummyPrefab, slots[i].position, slots[i].rotation);
                 dummies[i].transform.parent = slots[i];
-                dummies[i].transform.localPosition = g2.transform.localPosition;
+                dummies[i].transform.localPosition = dummyPrefab.transform.localPosition;
             }
         }
     }
@@ -192,8 +192,6 @@ public class BombBay : MonoBehaviour
             time = Time.time + delay;
             bombs --;
             
-            Transform t = transform;
-
             // Removes the first remaining dummy, so the visible bombs shrink by one with each
             // drop.
             if (dummies != null && bombs < dummies.Length)
@@ -206,7 +204,7 @@ public class BombBay : MonoBehaviour
                     }
             }
             // The bomb takes the plane's forward speed and the hull's party.
-            m.SetupBomb(t.position, t.rotation, transform.forward * plane.speed, hull.party, gameObject, diveMode);
+            m.SetupBomb(transform.position, transform.rotation, transform.forward * plane.speed, hull.party, gameObject, diveMode);
             
             SoundManager.Play(eSoundFX.bomb_spawn, m.gameObject);
             

@@ -46,7 +46,7 @@ public class ChangeMaterial : MonoBehaviour
   public static int GetNationColor(eNation nation)
   {
     if (nation == eNation.num) nation = eNation.en;
-    return GetNationAreaColor(nation, (int)MissionGenerator.areaType);
+    return GetNationAreaColor(nation, MissionGenerator.areaType);
   }
 
   public static int GetNationAreaColor(eNation nation, int lType)

@@ -20,22 +20,20 @@ public class ColorTypePick : MonoBehaviour
 
   public void SetColor()
   {
-    // Only types below 6 have a swatch. colorSetup overrides colorID, and an unknown ID leaves the
+    // Only the color types, below decalFront, have a swatch. colorSetup overrides colorID, and an unknown ID leaves the
     // swatch unchanged.
-    if((int)type < 6)
+    if(type < eColorSetup.decalFront)
     {
       if(PlayerPlanes.playerPlane.colorSetup != null)
       {
-        Color c = PlayerPlanes.playerPlane.colorSetup.colors[(int)type];
-        color.material.color = c;
+        color.material.color = PlayerPlanes.playerPlane.colorSetup.colors[(int)type];
       }
       else
       {
         PlaneColorSetup setup = AirplaneMaterialManager.GetSetupByID(PlayerPlanes.playerPlane.colorID);
         if(setup != null)
         {
-          Color c = setup.colors[(int)type];
-          color.material.color = c;
+          color.material.color = setup.colors[(int)type];
         }
       }
     } 
@@ -51,7 +49,6 @@ public class ColorTypePick : MonoBehaviour
   /// </summary>
   public static void SetColor(Color c)
   {
-    Color color = c;
-    instance.color.material.color = color;
+    instance.color.material.color = c;
   }
 }

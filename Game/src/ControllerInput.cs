@@ -109,7 +109,7 @@ public class ControllerInput : MonoBehaviour {
 	static void CheckCreateFromPrefab(){
 		if( instance==null ) {
 			var prefab=Resources.Load("INPUT/ControllerInput");
-			var prefabInst=Instantiate(prefab);
+			Instantiate(prefab);
 		}
 	}
 
@@ -187,7 +187,7 @@ public class ControllerInput : MonoBehaviour {
 			langDataOrg=controlMapper.language;
 		}
 
-		LanguageData langDataCopy=Instantiate(langDataOrg) as LanguageData;
+		LanguageData langDataCopy=Instantiate(langDataOrg);
 
 		var fields = typeof(LanguageData).GetFields (BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance);
 		foreach (var field in fields) {
@@ -209,12 +209,12 @@ public class ControllerInput : MonoBehaviour {
         // If any of the three fields isn't found, no action names are changed.
         if (fi_descriptiveName != null && fi_positiveDescriptiveName != null && fi_negativeDescriptiveName != null)
         {
-            foreach (eAction ianm in Enum.GetValues(typeof(eAction)))
+            foreach (eAction actionId in Enum.GetValues(typeof(eAction)))
             {
-                InputAction action = ReInput.mapping.GetAction(ianm.ToString());
+                InputAction action = ReInput.mapping.GetAction(actionId.ToString());
                 if (action != null)
                 {
-                    string name = "tAI_" + ianm.ToString();
+                    string name = "tAI_" + actionId.ToString();
                     if (Trl.Has(name))
                     {
                         fi_descriptiveName.SetValue(action, Trl.Get(name));
@@ -224,7 +224,7 @@ public class ControllerInput : MonoBehaviour {
                     // one.
                     if (action.positiveDescriptiveName.Length > 0)
                     {
-                        name = "tAI_" + ianm.ToString() + "_Pos";
+                        name = "tAI_" + actionId.ToString() + "_Pos";
                         if (Trl.Has(name))
                         {
                             fi_positiveDescriptiveName.SetValue(action, Trl.Get(name));
@@ -232,7 +232,7 @@ public class ControllerInput : MonoBehaviour {
                     }
                     if (action.negativeDescriptiveName.Length > 0)
                     {
-                        name = "tAI_" + ianm.ToString() + "_Neg";
+                        name = "tAI_" + actionId.ToString() + "_Neg";
                         if (Trl.Has(name))
                         {
                             fi_negativeDescriptiveName.SetValue(action, Trl.Get(name));
@@ -369,18 +369,18 @@ public class ControllerInput : MonoBehaviour {
 		ActionElementMap elemFound=null;
 		int elemTypePriority=-1;
 		foreach (var elem in instance.rplayer.controllers.maps.ElementMapsWithAction(action.ToString(), true)) {
-			int curType;
+			int curTypePriority;
 			switch( elem.controllerMap.controllerType ) {
 			// Disabled keyboard or mouse score -2, below the initial -1, so their bindings are
 			// never picked. Unknown controller types rank with the keyboard.
-			case ControllerType.Keyboard:	curType=instance.rplayer.controllers.hasKeyboard ? 0 : -2;	break;
-			case ControllerType.Mouse:		curType=instance.rplayer.controllers.hasMouse ? 1 : -2;		break;
-			case ControllerType.Joystick:	curType=2;													break;
-			default:						curType=0;													break;
+			case ControllerType.Keyboard:	curTypePriority=instance.rplayer.controllers.hasKeyboard ? 0 : -2;	break;
+			case ControllerType.Mouse:		curTypePriority=instance.rplayer.controllers.hasMouse ? 1 : -2;		break;
+			case ControllerType.Joystick:	curTypePriority=2;													break;
+			default:						curTypePriority=0;													break;
 			}
 			// Strict comparison: among bindings of equal rank, the first one listed wins.
-			if (curType > elemTypePriority) {
-				elemTypePriority = curType;
+			if (curTypePriority > elemTypePriority) {
+				elemTypePriority = curTypePriority;
 				elemFound=elem;
 			}
 		}

@@ -24,7 +24,7 @@ public class Factory : MonoBehaviour
 		Quaternion rot = transform.rotation;
 		for (int i = 0; i < count; i++) {
 			yield return new WaitForSeconds(delay);
-			GameObject g = Instantiate(gameObject, pos, rot) as GameObject;
+			GameObject g = Instantiate(gameObject, pos, rot);
 			Destroy(g.GetComponent<Factory>());
 			g.transform.parent = transform.parent;
 			g.SendMessage("SetObjective", objective);

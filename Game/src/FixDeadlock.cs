@@ -22,14 +22,14 @@ public class FixDeadlock : MonoBehaviour {
 			Debug.Log("Plane fixed "+p.GetName());
 		}
 		
-		ePilotSkill[] pst = p.GetPilotTypes();
+		ePilotSkill[] pilotTypes = p.GetPilotTypes();
 		// For each pilot type the plane needs, heals only the first wounded pilot with that skill.
-		for(int i=0; i<pst.Length; i++){
-			bool firstFound = true;
+		for(int i=0; i<pilotTypes.Length; i++){
+			bool noneHealed = true;
 			foreach(Pilot pilot in Player.pilots){
-				if(firstFound && pilot != null && pilot.IsWounded() && pilot.GetSkill((int)pst[i]) > 0){
+				if(noneHealed && pilot != null && pilot.IsWounded() && pilot.GetSkill((int)pilotTypes[i]) > 0){
 					pilot.Heal();
-					firstFound = false;
+					noneHealed = false;
 				}
 			}
 		}

@@ -20,7 +20,7 @@ public class MenuPilots : MonoBehaviour {
 	/// <summary>
 	/// Stays -1 until a button is made, then holds the index of the first one.
 	/// </summary>
-	int firstButtonIdex = -1;
+	int firstButtonIndex = -1;
 	float showRecruitOffsetY;
 	bool fillPilots;
 	PilotInfoTag buttonOpenedTraining;
@@ -52,8 +52,8 @@ public class MenuPilots : MonoBehaviour {
 		}else
 			fillPilots = true;
 	
-		// At tutorial step 57 new recruits are rolled on every enable.
-		if(Tutorial.GetStep() == 57)
+		// At the pilots tutorial step new recruits are rolled on every enable.
+		if(Tutorial.GetStep() == (int)eTutorial.pilots)
 			InitPilotsToRecruit();
 	}
 	
@@ -175,7 +175,7 @@ public class MenuPilots : MonoBehaviour {
 			}
 		}
 		
-		firstButtonIdex = -1;
+		firstButtonIndex = -1;
 		// Sized for every slot, so filtered pilots leave null entries; readers must allow null.
 		if(mode > 0)
 			buttons = new GameObject[pilotsToRecruit.Length + Player.GetPilotsCount()];
@@ -189,7 +189,6 @@ public class MenuPilots : MonoBehaviour {
 		int i=0;
 		Pilot pilot = null;
 		
-		i=0;
 		// Order is in base, then in plane, then wounded; assign mode lists only pilots with the
 		// seat's pilot type skill.
 		for(; i<Player.GetPilotsCount(); i++) {
@@ -198,8 +197,8 @@ public class MenuPilots : MonoBehaviour {
 				continue;
 			if(pilot.GetState() == ePilotState.inBase) {
 				CreateButton(i, x, y, pilot, mode);
-				if(firstButtonIdex < 0)
-					firstButtonIdex = i;
+				if(firstButtonIndex < 0)
+					firstButtonIndex = i;
 				x *= -1f;
 				if(x < 0f)
 					y++;
@@ -212,8 +211,8 @@ public class MenuPilots : MonoBehaviour {
 				continue;
 			if(pilot.GetState() == ePilotState.inPlane) {
 				CreateButton(i, x, y, pilot, mode);
-				if(firstButtonIdex < 0)
-					firstButtonIdex = i;
+				if(firstButtonIndex < 0)
+					firstButtonIndex = i;
 				x *= -1f;
 				if(x < 0f)
 					y++;
@@ -226,8 +225,8 @@ public class MenuPilots : MonoBehaviour {
 				continue;
 			if(pilot.GetState() == ePilotState.wounded) {
 				CreateButton(i, x, y, pilot, mode);
-				if(firstButtonIdex < 0)
-					firstButtonIdex = i;
+				if(firstButtonIndex < 0)
+					firstButtonIndex = i;
 				x *= -1f;
 				if(x < 0f)
 					y++;
@@ -245,8 +244,8 @@ public class MenuPilots : MonoBehaviour {
 				if(pilot == null)
 					continue;
 				CreateButton(i+start, x, y, pilot, 2);
-				if(firstButtonIdex < 0)
-					firstButtonIdex = i+start;
+				if(firstButtonIndex < 0)
+					firstButtonIndex = i+start;
 				if(!buttonShowRecruit.activeSelf) {
 					// Stores the scroll offset of the first recruit row at 3.2 units per row, e.g.
 					// row 4 gives -12.8.
@@ -279,7 +278,7 @@ public class MenuPilots : MonoBehaviour {
 		icon.SetActive(true);
 		// The template is enabled briefly so the clone starts active; spacing is 3.6 per column
 		// and 3.2 per row, times MUI_data.scale.
-		buttons[i] = (GameObject)Instantiate(icon, icon.transform.position + new Vector3(x * 3.6f, -y * 3.2f, 0) * MUI_data.scale, icon.transform.rotation);
+		buttons[i] = Instantiate(icon, icon.transform.position + new Vector3(x * 3.6f, -y * 3.2f, 0) * MUI_data.scale, icon.transform.rotation);
 		icon.SetActive(false);
 		// Local scale is restored, since setting transform.parent keeps world scale.
 		Vector3 v = buttons[i].transform.localScale;
@@ -287,7 +286,7 @@ public class MenuPilots : MonoBehaviour {
 		buttons[i].transform.localScale = v;
 		buttons[i].SendMessage("SetParentWnd", this);
 		if(pilot != null)
-			buttons[i].SendMessage("SetMode", (int)m);
+			buttons[i].SendMessage("SetMode", m);
 		if(pilot != null)
 			buttons[i].SendMessage("SetPilot", pilot);
 	}
@@ -312,8 +311,8 @@ public class MenuPilots : MonoBehaviour {
 	
 	void SelectFirstButton(bool recruit)
 	{
-		int selectIndex = firstButtonIdex;
-		// Picks the first non-null recruit slot, falling back to firstButtonIdex if there is none.
+		int selectIndex = firstButtonIndex;
+		// Picks the first non-null recruit slot, falling back to firstButtonIndex if there is none.
 		if(recruit && buttons != null) {
 			selectIndex = Player.GetPilotsCount();
 			while(selectIndex < buttons.Length) {
@@ -322,7 +321,7 @@ public class MenuPilots : MonoBehaviour {
 				selectIndex++;
 			}
 			if(selectIndex >= buttons.Length)
-				selectIndex = firstButtonIdex;
+				selectIndex = firstButtonIndex;
 		}
 		
 		ControllerSelectionWindow c = gameObject.GetComponent<ControllerSelectionWindow>();

@@ -11,7 +11,7 @@ public class MissileManager
 		GameObject prefab = Resources.Load("MISSILES/" + type) as GameObject;
 		if (prefab == null)
 			return null;
-		return (Object.Instantiate(prefab) as GameObject).GetComponent<Missile>();
+		return Object.Instantiate(prefab).GetComponent<Missile>();
 	}
 
 	public static GameObject GetDummy(eMissile type)

@@ -4,7 +4,7 @@ public class MissionCode : MonoBehaviour {
 	private void OnEnable()
 	{
 		// Builds a code such as "N1 FM12 C0 M3 L2 K1"; campaignID must index missionID.
-		string str = string.Concat(new object[]{
+		string code = string.Concat(new object[]{
 				"N",
 				Player.GetNation(),
 				" FM",
@@ -18,7 +18,7 @@ public class MissionCode : MonoBehaviour {
 				" K",
 				MissionGenerator.countryID,
 		});
-		this.GetComponent<TextMesh>().text = str;
+		this.GetComponent<TextMesh>().text = code;
 	}
 	
 }

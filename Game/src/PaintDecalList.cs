@@ -43,7 +43,7 @@ public class PaintDecalList : MonoBehaviour
 		foreach (ColorButton b in GetComponentsInChildren<ColorButton>(true))
 			Destroy(b.gameObject);
 
-		if (currentID < 6) {
+		if (currentID < (int)eColorSetup.decalFront) {
 			Color[] list = currentID < 3 ? ColorsList.GetListA() : ColorsList.GetListB();
 			for (int i = 0; i < list.Length; i++) {
 				ColorButton b = AddButton(i);
@@ -63,7 +63,7 @@ public class PaintDecalList : MonoBehaviour
 
 	ColorButton AddButton(int i)
 	{
-		ColorButton b = Instantiate(buttonPrefab) as ColorButton;
+		ColorButton b = Instantiate(buttonPrefab);
 		b.transform.parent = transform;
 		b.transform.localPosition = new Vector3((i % columns) * spacing, -(i / columns) * spacing, 0);
 		return b;
@@ -87,7 +87,7 @@ public class PaintDecalList : MonoBehaviour
 
 	public void SetDecal(int d)
 	{
-		GetPlaneSetup().decals[currentID - 6] = d;
+		GetPlaneSetup().decals[currentID - (int)eColorSetup.decalFront] = d;
 		Apply();
 	}
 

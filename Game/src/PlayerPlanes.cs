@@ -27,7 +27,7 @@ public class PlayerPlanes : MonoBehaviour
 			Destroy(currentPlane);
 
 		playerPlane = Player.planes[i];
-		currentPlane = Instantiate(planePrefabs[playerPlane.type], planePos.position, planePos.rotation) as GameObject;
+		currentPlane = Instantiate(planePrefabs[playerPlane.type], planePos.position, planePos.rotation);
 		currentPlane.transform.parent = planePos;
 		planeBody = currentPlane.GetComponent<PlaneBody>();
 

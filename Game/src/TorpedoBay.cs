@@ -17,13 +17,13 @@ public class TorpedoBay : MonoBehaviour
 					Destroy(g);
 		dummies = null;
 
-		GameObject g2 = MissileManager.GetDummy(eMissile.torpedo);
-		if (slots == null || g2 == null)
+		GameObject dummyPrefab = MissileManager.GetDummy(eMissile.torpedo);
+		if (slots == null || dummyPrefab == null)
 			return;
 
 		dummies = new GameObject[slots.Length];
 		for (int i = 0; i < slots.Length && i < torpedos; i++) {
-			dummies[i] = Instantiate(g2, slots[i].position, slots[i].rotation) as GameObject;
+			dummies[i] = Instantiate(dummyPrefab, slots[i].position, slots[i].rotation);
 			dummies[i].transform.parent = slots[i];
 		}
 	}
