@@ -36,7 +36,7 @@ namespace Rewired
 			return false;
 		}
 
-		// Every device is read, so each one marks its press as seen in this frame.
+		// Down when any assigned device's press went down in this frame.
 		public bool GetButtonDown(string actionName)
 		{
 			bool down = false;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Camera: projection settings and the screen/world conversions; nothing is drawn.
+// Stand-in for Unity's Camera: projection settings and the screen-to-world conversion; nothing is drawn.
 using System.Linq;
 
 namespace UnityEngine

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Font: a name and a size.
+// Stand-in for Unity's Font: a name, a size and a material.
 namespace UnityEngine
 {
 	public class Font : Object

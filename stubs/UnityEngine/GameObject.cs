@@ -22,7 +22,7 @@ namespace UnityEngine
 			foreach (Type t in types) AddComponent(t);
 		}
 
-		// An object built inactive and outside the scene (a prefab asset, or a clone being filled in).
+		// An object built inactive (a prefab asset, kept outside the scene, or a clone being filled in).
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;

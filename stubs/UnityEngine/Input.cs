@@ -27,7 +27,7 @@ namespace UnityEngine
 			mouseScrollDelta = Vector2.zero;
 			acceleration = Vector3.zero;
 			inputString = "";
-			for (int i = 0; i < 3; i++) mouseButtons[i] = mouseButtonsBefore[i] = false;
+			for (int i = 0; i < mouseButtons.Length; i++) mouseButtons[i] = mouseButtonsBefore[i] = false;
 		}
 	}
 }

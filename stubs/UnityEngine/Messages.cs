@@ -25,14 +25,14 @@ namespace UnityEngine
 
 		public static MethodInfo Find(Type type, string name, object value)
 		{
-			MethodInfo none = null;
+			MethodInfo parameterless = null;
 			foreach (MethodInfo m in Candidates(type, name))
 			{
 				ParameterInfo[] ps = m.GetParameters();
-				if (ps.Length == 0) none = none ?? m;
+				if (ps.Length == 0) parameterless = parameterless ?? m;
 				else if (value == null ? !ps[0].ParameterType.IsValueType : Accepts(ps[0].ParameterType, value)) return m;
 			}
-			return none;
+			return parameterless;
 		}
 
 		static bool Accepts(Type p, object value)

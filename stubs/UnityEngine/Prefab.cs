@@ -34,7 +34,7 @@ namespace UnityEngine
 		{
 			var copy = (Object)Activator.CreateInstance(original.GetType(), true);
 			for (Type t = original.GetType(); t != null && t != typeof(Object); t = t.BaseType)
-				foreach (FieldInfo f in t.GetFields(Fields)) f.SetValue(copy, CopyValue(f.GetValue(original), f.FieldType, null));
+				foreach (FieldInfo f in t.GetFields(Fields)) f.SetValue(copy, CopyValue(f.GetValue(original), null));
 			copy.name = original.name + "(Clone)";
 			return copy;
 		}
@@ -63,30 +63,30 @@ namespace UnityEngine
 			if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
 			for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(Fields))
-					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(to, CopyValue(f.GetValue(from), f.FieldType, map));
+					if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(to, CopyValue(f.GetValue(from), map));
 		}
 
-		static object CopyValue(object v, Type type, Dictionary<object, object> map)
+		static object CopyValue(object v, Dictionary<object, object> map)
 		{
 			if (v == null || v is string || v.GetType().IsValueType || v is Delegate) return v;
 			if (v is Object o) return map != null && map.TryGetValue(o, out object mapped) ? mapped : o;
 			if (v is Array a)
 			{
 				Array copy = Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-				for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), a.GetType().GetElementType(), map), i);
+				for (int i = 0; i < a.Length; i++) copy.SetValue(CopyValue(a.GetValue(i), map), i);
 				return copy;
 			}
 			if (v is IList list && v.GetType().IsGenericType)
 			{
 				var copy = (IList)Activator.CreateInstance(v.GetType());
-				foreach (object item in list) copy.Add(CopyValue(item, null, map));
+				foreach (object item in list) copy.Add(CopyValue(item, map));
 				return copy;
 			}
 			if (v.GetType().IsSerializable && !(v is IEnumerable))
 			{
 				object copy = Activator.CreateInstance(v.GetType(), true);
 				for (Type t = v.GetType(); t != null && t != typeof(object); t = t.BaseType)
-					foreach (FieldInfo f in t.GetFields(Fields)) f.SetValue(copy, CopyValue(f.GetValue(v), f.FieldType, map));
+					foreach (FieldInfo f in t.GetFields(Fields)) f.SetValue(copy, CopyValue(f.GetValue(v), map));
 				return copy;
 			}
 			return v;

@@ -41,14 +41,14 @@ namespace UnityEngine
 			{
 				MeshFilter mf = GetComponent<MeshFilter>();
 				if (mf != null && mf.sharedMesh != null && mf.sharedMesh.vertices.Length > 0)
-					return Transform(mf.sharedMesh.bounds);
+					return ToWorld(mf.sharedMesh.bounds);
 				TextMesh tm = GetComponent<TextMesh>();
-				if (tm != null) return Transform(tm.LocalBounds());
+				if (tm != null) return ToWorld(tm.LocalBounds());
 				return new Bounds(transform.position, Vector3.zero);
 			}
 		}
 
-		Bounds Transform(Bounds local)
+		Bounds ToWorld(Bounds local)
 		{
 			Matrix4x4 m = transform.localToWorldMatrix;
 			var b = new Bounds(m.MultiplyPoint3x4(local.center), Vector3.zero);
