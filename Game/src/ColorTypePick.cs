@@ -20,8 +20,8 @@ public class ColorTypePick : MonoBehaviour
 
   public void SetColor()
   {
-    // Only the color types, below decalFront, have a swatch. colorSetup overrides colorID, and an unknown ID leaves the
-    // swatch unchanged.
+    // Only the color types, below decalFront, have a swatch. colorSetup overrides colorID, and an
+    // unknown ID leaves the swatch unchanged.
     if(type < eColorSetup.decalFront)
     {
       if(PlayerPlanes.playerPlane.colorSetup != null)
